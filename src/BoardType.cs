@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Station type asset for boards.
+/// </summary>
+public class BoardType : StationType
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Category asset for desserts.
+/// </summary>
+public class Dessert : Category
+{
+}

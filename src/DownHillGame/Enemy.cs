@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace DownHillGame
+{
+    /// <summary>
+    /// Empty component.
+    /// </summary>
+    public class Enemy : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Station type asset for fridges.
+/// </summary>
+public class FridgeType : StationType
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component for any object that can be carried or stored.
+/// </summary>
+public class Item : MonoBehaviour
+{
+     
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Category asset for main dishes.
+/// </summary>
+public class MainDish : Category
+{
+}

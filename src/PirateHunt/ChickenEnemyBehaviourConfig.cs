@@ -1,0 +1,10 @@
+namespace PirateHunt
+{
+    public class ChickenEnemyBehaviourConfig : EnemyBehaviourConfig
+    {
+        /// <summary>
+        /// Seconds between resets of Turn to zero.
+        /// </summary>
+        public float ChangeDirectionInterval = 1f;
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Category asset for starters.
+/// </summary>
+public class Starter : Category
+{
+}

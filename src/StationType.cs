@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Base asset type for station kinds.
+/// </summary>
+public class StationType : ScriptableObject
+{
+}

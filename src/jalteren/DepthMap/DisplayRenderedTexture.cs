@@ -1,0 +1,35 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace jalteren.DepthMap
+{
+    /// <summary>
+    /// Runs in edit mode so the preview also shows in the editor.
+    /// </summary>
+    [ExecuteInEditMode]
+    public class DisplayRenderedTexture : MonoBehaviour
+    {
+        public HeightMapRenderer Renderer;
+        public RawImage DisplayImage;
+        public bool ExecuteInEditor = true;
+
+        // Use this for initialization
+        void Start()
+        {
+            DisplayImage.texture = Renderer.HeightTexture;
+            // Unsubscribed in OnDestroy. Each newly created render texture replaces the displayed
+            // one.
+            Renderer.NewTextureCreated += GeneratorOnNewTextureCreated;
+        }
+
+        private void OnDestroy()
+        {
+            Renderer.NewTextureCreated -= GeneratorOnNewTextureCreated;
+        }
+
+        private void GeneratorOnNewTextureCreated(RenderTexture renderTexture)
+        {
+            DisplayImage.texture = renderTexture;
+        }
+    }
+}
