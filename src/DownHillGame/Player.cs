@@ -311,12 +311,12 @@ namespace DownHillGame
             }
         }
 
-        public void ToggleDirection(bool sharpCurve)
+        public void ToggleDirection(bool sharpCurve = false)
         {
             SetDirection(!left, sharpCurve);
         }
 
-        public void SetDirection(bool turnLeft, bool sharpCurve)
+        public void SetDirection(bool turnLeft, bool sharpCurve = false)
         {
             // Direction is locked in the air. isAirborn comes from the last UpdatePlayer, so it is
             // still false during Init.

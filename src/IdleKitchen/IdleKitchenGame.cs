@@ -29,6 +29,7 @@ namespace IdleKitchen
 			{
 				Binder.Instance.Employees[a].Init();
 			}
+			currenEmployeeCount = end;
 			// Runs after the job limits are set and the first employees are initialised.
 			Binder.Init();
 		}
@@ -88,7 +89,7 @@ namespace IdleKitchen
 		}
 		void OnGUI()
 		{
-
+			JobController.OnGUI();
 		}
 	}
 }

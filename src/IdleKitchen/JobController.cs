@@ -15,6 +15,11 @@ namespace IdleKitchen
 
         public static void Init()
         {
+            EventBus.JobCompleted += OnJobCompleted;
+            while (Jobs.Count < MinJobCount)
+            {
+                CreateComplexJob();
+            }
         }
 
         #region Create Jobs

@@ -76,6 +76,8 @@ namespace IdleKitchen
 
             WorkStationGroup newGroup = Instantiate(Binder.Instance.WorkStationGroupPrefab);
             slot.SetWorkStationGroup(newGroup);
+            newGroup.Init();
+            WorkStationGroups.Add(slot);
             
             UnlockWorkStationGroupSlots();
         }

@@ -85,6 +85,7 @@ namespace PirateHunt
             gameUi.SetRetryButtonVisible(true);
 			// A second chance is offered only if one has not been used already.
 			gameUi.SetSecondChanceButtonVisible(!isSecondChance);
+			highscore.AddScore(Player.Score);
 			gameUi.SetTopText("Best: " + highscore.BestScore);
             isRunning = false;
 		}

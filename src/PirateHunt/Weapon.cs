@@ -69,7 +69,7 @@ namespace PirateHunt
       }
 
       // Same-team and neutral objects are never targeted.
-      if (gravityObject.CurrentTeam == Parent.CurrentTeam || gravityObject.CurrentTeam == Team.Neutral) {
+      if (gravityObject.CurrentTeam == Parent.CurrentTeam || gravityObject.CurrentTeam == GravityObject.Team.Neutral) {
         return;
       }
 

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace Host
+{
+    /// <summary>
+    /// Builds the scene in code (placeholder until written).
+    /// </summary>
+    public static class PirateHuntScene
+    {
+        public static GameObject Build()
+        {
+            return SceneKit.Root();
+        }
+    }
+}

@@ -1,0 +1,284 @@
+// Stand-in for the Unity engine (UnityEngine.Collider, SphereCollider, BoxCollider, Collision, RaycastHit, Physics):
+// sphere and oriented-box shapes in world space, ray casts and contact enter/exit messages; no rigid bodies or forces.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    /// <summary>A collider shape placed by its transform's position, rotation and scale.</summary>
+    public abstract class Collider : Component
+    {
+        public bool isTrigger;
+        public bool enabled = true;
+
+        internal abstract Shape GetShape();
+    }
+
+    public class SphereCollider : Collider
+    {
+        public float radius = 0.5f;
+        public Vector3 center = Vector3.zero;
+
+        internal override Shape GetShape()
+        {
+            Vector3 s = transform.lossyScale;
+            float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z));
+            return new Shape { c = transform.TransformPoint(center), r = r, bound = r };
+        }
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 size = Vector3.one;
+        public Vector3 center = Vector3.zero;
+
+        internal override Shape GetShape()
+        {
+            Quaternion q = transform.rotation;
+            Vector3 s = transform.lossyScale;
+            var shape = new Shape { c = transform.TransformPoint(center), box = true };
+            shape.a = new[] { q * Vector3.right, q * Vector3.up, q * Vector3.forward };
+            shape.h = new[] { Mathf.Abs(s.x * size.x) / 2, Mathf.Abs(s.y * size.y) / 2, Mathf.Abs(s.z * size.z) / 2 };
+            shape.bound = new Vector3(shape.h[0], shape.h[1], shape.h[2]).magnitude;
+            return shape;
+        }
+    }
+
+    /// <summary>World-space shape: a sphere (c, r) or a box (c, unit axes a, half extents h).</summary>
+    internal class Shape
+    {
+        public Vector3 c;
+        public float r;
+        public bool box;
+        public Vector3[] a;
+        public float[] h;
+        public float bound;
+
+        public bool Overlaps(Shape o)
+        {
+            if ((c - o.c).magnitude >= bound + o.bound)
+            {
+                return false;
+            }
+            if (!box && !o.box)
+            {
+                return true;
+            }
+            if (!box || !o.box)
+            {
+                Shape b = box ? this : o, s = box ? o : this;
+                Vector3 p = b.c, d = s.c - b.c;
+                for (int i = 0; i < 3; i++)
+                {
+                    p += b.a[i] * Mathf.Clamp(Vector3.Dot(d, b.a[i]), -b.h[i], b.h[i]);
+                }
+                return (s.c - p).sqrMagnitude < s.r * s.r;
+            }
+            // Separating axis test of two oriented boxes: the 3 + 3 face axes and the 9 edge cross products.
+            var R = new float[3, 3];
+            var AR = new float[3, 3];
+            var t = new float[3];
+            for (int i = 0; i < 3; i++)
+            {
+                t[i] = Vector3.Dot(o.c - c, a[i]);
+                for (int j = 0; j < 3; j++)
+                {
+                    R[i, j] = Vector3.Dot(a[i], o.a[j]);
+                    AR[i, j] = Mathf.Abs(R[i, j]) + 1e-6f;
+                }
+            }
+            for (int i = 0; i < 3; i++)
+            {
+                if (Mathf.Abs(t[i]) > h[i] + o.h[0] * AR[i, 0] + o.h[1] * AR[i, 1] + o.h[2] * AR[i, 2])
+                {
+                    return false;
+                }
+                if (Mathf.Abs(t[0] * R[0, i] + t[1] * R[1, i] + t[2] * R[2, i]) > h[0] * AR[0, i] + h[1] * AR[1, i] + h[2] * AR[2, i] + o.h[i])
+                {
+                    return false;
+                }
+            }
+            for (int i = 0; i < 3; i++)
+            {
+                int i1 = (i + 1) % 3, i2 = (i + 2) % 3;
+                for (int j = 0; j < 3; j++)
+                {
+                    int j1 = (j + 1) % 3, j2 = (j + 2) % 3;
+                    float ra = h[i1] * AR[i2, j] + h[i2] * AR[i1, j];
+                    float rb = o.h[j1] * AR[i, j2] + o.h[j2] * AR[i, j1];
+                    if (Mathf.Abs(t[i2] * R[i1, j] - t[i1] * R[i2, j]) > ra + rb)
+                    {
+                        return false;
+                    }
+                }
+            }
+            return true;
+        }
+
+        /// <summary>Ray (unit dir) entry point; as in Unity a ray starting inside the shape does not hit it.</summary>
+        public bool Cast(Vector3 origin, Vector3 dir, out float distance, out Vector3 normal)
+        {
+            distance = 0f;
+            normal = Vector3.zero;
+            Vector3 oc = origin - c;
+            if (!box)
+            {
+                float b = Vector3.Dot(oc, dir), cc = oc.sqrMagnitude - r * r, disc = b * b - cc;
+                if (cc < 0f || disc < 0f || -b - Mathf.Sqrt(disc) < 0f)
+                {
+                    return false;
+                }
+                distance = -b - Mathf.Sqrt(disc);
+                normal = (origin + dir * distance - c).normalized;
+                return true;
+            }
+            float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
+            for (int i = 0; i < 3; i++)
+            {
+                float o = Vector3.Dot(oc, a[i]), d = Vector3.Dot(dir, a[i]);
+                if (Mathf.Abs(d) < 1e-9f)
+                {
+                    if (Mathf.Abs(o) > h[i])
+                    {
+                        return false;
+                    }
+                    continue;
+                }
+                float t1 = (-h[i] - o) / d, t2 = (h[i] - o) / d;
+                if (t1 > t2)
+                {
+                    float k = t1; t1 = t2; t2 = k;
+                }
+                if (t1 > tmin)
+                {
+                    tmin = t1;
+                    normal = a[i] * (d > 0f ? -1f : 1f);
+                }
+                tmax = Mathf.Min(tmax, t2);
+            }
+            distance = tmin;
+            return tmin <= tmax && tmin >= 0f;
+        }
+    }
+
+    /// <summary>What a contact message carries: the other collider.</summary>
+    public class Collision
+    {
+        public Collider collider { get; }
+        public GameObject gameObject => collider.gameObject;
+        public Transform transform => collider.transform;
+
+        internal Collision(Collider other)
+        {
+            collider = other;
+        }
+    }
+
+    public struct RaycastHit
+    {
+        public Vector3 point;
+        public Vector3 normal;
+        public float distance;
+        public Collider collider;
+        public Transform transform => collider != null ? collider.transform : null;
+    }
+
+    /// <summary>Ray casts (triggers included) and the per-frame contact bookkeeping.</summary>
+    public static class Physics
+    {
+        // Pairs in contact after the last Simulate, keyed by both instance ids (lower id first).
+        static Dictionary<long, Collider[]> contacts = new Dictionary<long, Collider[]>();
+
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
+        {
+            RaycastHit[] hits = RaycastAll(ray, maxDistance);
+            hitInfo = hits.Length > 0 ? hits[0] : default(RaycastHit);
+            return hits.Length > 0;
+        }
+
+        /// <summary>Every hit within maxDistance, nearest first; the Ignore Raycast layer (2) is skipped.</summary>
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity)
+        {
+            var hits = new List<RaycastHit>();
+            Vector3 dir = ray.direction.normalized;
+            foreach (Collider col in Live())
+            {
+                if (col.gameObject.layer != 2 && col.GetShape().Cast(ray.origin, dir, out float d, out Vector3 n) && d <= maxDistance)
+                {
+                    hits.Add(new RaycastHit { point = ray.origin + dir * d, normal = n, distance = d, collider = col });
+                }
+            }
+            hits.Sort((x, y) => x.distance.CompareTo(y.distance));
+            return hits.ToArray();
+        }
+
+        static List<Collider> Live()
+        {
+            var list = new List<Collider>();
+            foreach (Collider col in Object.FindObjectsOfType<Collider>())
+            {
+                if (col.enabled)
+                {
+                    list.Add(col);
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// Called by EngineLoop once a frame: pairs of live colliders under different roots that began to overlap get
+        /// Enter, pairs that stopped get Exit (Trigger if either is a trigger, else Collision). A pair whose collider
+        /// is no longer live (destroyed, inactive, disabled) is dropped without a message, as in Unity.
+        /// </summary>
+        internal static void Simulate()
+        {
+            List<Collider> live = Live();
+            List<Shape> shapes = live.ConvertAll(col => col.GetShape());
+            var now = new Dictionary<long, Collider[]>();
+            var messages = new List<(Collider[] pair, string what)>();
+            for (int i = 0; i < live.Count; i++)
+            {
+                for (int j = i + 1; j < live.Count; j++)
+                {
+                    Collider x = live[i], y = live[j];
+                    if (x.transform.root == y.transform.root || !shapes[i].Overlaps(shapes[j]))
+                    {
+                        continue;
+                    }
+                    if (x.GetInstanceID() > y.GetInstanceID())
+                    {
+                        (x, y) = (y, x);
+                    }
+                    long key = ((long)x.GetInstanceID() << 32) | (uint)y.GetInstanceID();
+                    now[key] = new[] { x, y };
+                    if (!contacts.ContainsKey(key))
+                    {
+                        messages.Add((now[key], "Enter"));
+                    }
+                }
+            }
+            var liveSet = new HashSet<Collider>(live, ReferenceEqualityComparer.Instance);
+            foreach (KeyValuePair<long, Collider[]> old in contacts)
+            {
+                if (!now.ContainsKey(old.Key) && liveSet.Contains(old.Value[0]) && liveSet.Contains(old.Value[1]))
+                {
+                    messages.Add((old.Value, "Exit"));
+                }
+            }
+            contacts = now;
+            foreach ((Collider[] pair, string what) in messages)
+            {
+                Collider x = pair[0], y = pair[1];
+                if (x.isTrigger || y.isTrigger)
+                {
+                    Messages.Send(x, "OnTrigger" + what, y);
+                    Messages.Send(y, "OnTrigger" + what, x);
+                }
+                else
+                {
+                    Messages.Send(x, "OnCollision" + what, new Collision(y));
+                    Messages.Send(y, "OnCollision" + what, new Collision(x));
+                }
+            }
+        }
+    }
+}
