@@ -22,17 +22,32 @@ namespace Host
         /// <summary>A prefab root: kept out of the scene, cloned by the scripts.</summary>
         public static GameObject Prefab(string name, params Type[] components)
         {
-            GameObject go = new GameObject(name, components);
+            GameObject go = new GameObject(name);
             go.isPrefab = true;
-            return go;
+            return AddAll(go, components);
         }
 
         public static GameObject Obj(string name, GameObject parent, params Type[] components)
         {
-            GameObject go = new GameObject(name, components);
+            // A RectTransform comes with the object; the rest are added once it is parented, so
+            // that nothing wakes before the scene root is activated.
+            bool ui = Array.IndexOf(components, typeof(RectTransform)) >= 0;
+            GameObject go = ui ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
             if (parent != null)
             {
                 go.transform.SetParent(parent.transform, false);
+            }
+            return AddAll(go, components);
+        }
+
+        static GameObject AddAll(GameObject go, Type[] components)
+        {
+            foreach (Type type in components)
+            {
+                if (type != typeof(RectTransform))
+                {
+                    go.AddComponent(type);
+                }
             }
             return go;
         }

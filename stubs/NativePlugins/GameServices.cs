@@ -79,6 +79,11 @@ namespace VoxelBusters.NativePlugins
 
         public void ShowLeaderboardUIWithGlobalID(string id, eLeaderboardTimeScope timeScope, Action<string> callback)
         {
+            if (!LocalUser.isAuthenticated)
+            {
+                callback?.Invoke("The local user is not signed in.");
+                return;
+            }
             string score = Scores.TryGetValue(id, out long best) ? best.ToString() : "no score";
             Debug.Log("GameServices: leaderboard " + id + " (" + timeScope + "): " + score);
             callback?.Invoke(null);
