@@ -92,7 +92,7 @@ namespace Host
                         Button button = Find<Button>(w[1]);
                         if (button.interactable)
                         {
-                            button.onClick.Invoke();
+                            Safely(() => button.onClick.Invoke());
                         }
                         else
                         {
@@ -100,10 +100,13 @@ namespace Host
                         }
                         return true;
                     case "toggle":
-                        Find<Toggle>(w[1]).isOn = w[2] == "on";
+                        Toggle toggle = Find<Toggle>(w[1]);
+                        Safely(() => toggle.isOn = w[2] == "on");
                         return true;
                     case "slide":
-                        Find<Slider>(w[1]).value = Number(w[2]);
+                        Slider slider = Find<Slider>(w[1]);
+                        float value = Number(w[2]);
+                        Safely(() => slider.value = value);
                         return true;
                     case "drag":
                         Find<ScrollRect>(w[1]).Drag(Number(w[2]));
@@ -132,6 +135,21 @@ namespace Host
                 return true;
             }
             return false;
+        }
+
+        /// <summary>
+        /// A script's exception in a UI callback is logged and play goes on, as in Unity.
+        /// </summary>
+        static void Safely(Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
         }
 
         static float Number(string text)

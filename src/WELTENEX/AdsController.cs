@@ -39,8 +39,9 @@ namespace WELTENEX
 		public override void Initialize()
 		{
 			base.Initialize();
-			Advertisement.Initialize(GameId, TestMode);
+			// Taken before initializing, so the first update reports the change to the buttons.
 			lastState = State;
+			Advertisement.Initialize(GameId, TestMode);
 		}
 
 		/// <summary>

@@ -25,22 +25,26 @@ namespace UnityEngine.Advertisements
         public Action<ShowResult> resultCallback;
     }
 
-    /// <summary>Every placement is ready once initialized.</summary>
+    /// <summary>Every placement loads (Waiting) during the frame of Initialize and is ready from the next frame on.</summary>
     public static class Advertisement
     {
         private static ShowResult? nextResult;
+        private static PlacementState? forcedState;
+        private static int readyFrame;
 
         public static bool isInitialized { get; private set; }
 
         public static void Initialize(string gameId, bool testMode)
         {
             isInitialized = true;
+            readyFrame = Time.frameCount + 1;
             Debug.Log("Advertisement.Initialize " + gameId + (testMode ? " (test mode)" : ""));
         }
 
         public static PlacementState GetPlacementState(string placementId)
         {
-            return isInitialized ? PlacementState.Ready : PlacementState.NotAvailable;
+            return forcedState ?? (!isInitialized ? PlacementState.NotAvailable
+                : Time.frameCount < readyFrame ? PlacementState.Waiting : PlacementState.Ready);
         }
 
         public static void Show(string placementId, ShowOptions options)
@@ -55,6 +59,12 @@ namespace UnityEngine.Advertisements
         public static void SetNextShowResult(ShowResult result)
         {
             nextResult = result;
+        }
+
+        /// <summary>Stand-in switch for tests: the state every placement reports (null: Ready once initialized).</summary>
+        public static void SetPlacementState(PlacementState? state)
+        {
+            forcedState = state;
         }
     }
 }

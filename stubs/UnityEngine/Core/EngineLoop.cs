@@ -19,6 +19,8 @@ namespace UnityEngine
 
         public static void RunFrame(float step)
         {
+            // Objects destroyed between frames (e.g. in Awake at load) are gone before Start, as in Unity.
+            ProcessDestroys();
             Time.unscaledDeltaTime = step;
             Time.deltaTime = step * Time.timeScale;
             Time.time += Time.deltaTime;

@@ -64,7 +64,12 @@ namespace UnityEngine
 
         public bool isPlaying => playing;
 
-        public void Play() { playing = true; }
+        /// <summary>Prints the clip it plays, as a sound the player would hear.</summary>
+        public void Play()
+        {
+            playing = true;
+            Debug.Log("AudioSource " + name + " plays " + (clip != null ? clip.name : "nothing") + (mute ? " (muted)" : ""));
+        }
         public void Stop() { playing = false; }
     }
 

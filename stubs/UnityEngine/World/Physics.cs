@@ -216,12 +216,27 @@ namespace UnityEngine
             var list = new List<Collider>();
             foreach (Collider col in Object.FindObjectsOfType<Collider>())
             {
-                if (col.enabled)
+                if (col.enabled && !Doomed(col))
                 {
                     list.Add(col);
                 }
             }
             return list;
+        }
+
+        /// <summary>
+        /// Destroyed this frame: Unity steps physics before Update, so such a collider takes no part in it.
+        /// </summary>
+        static bool Doomed(Collider col)
+        {
+            for (Transform t = col.transform; t != null; t = t.parent)
+            {
+                if (EngineLoop.pendingDestroy.Contains(t.gameObject))
+                {
+                    return true;
+                }
+            }
+            return EngineLoop.pendingDestroy.Contains(col);
         }
 
         /// <summary>
