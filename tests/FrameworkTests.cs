@@ -14,7 +14,7 @@ namespace Tests
     /// <summary>The framework's jobs, played through host/ in the game scenes.</summary>
     public class FrameworkTests
     {
-        static Vector3 Screen(string output, string name)
+        static Vector3 OnScreen(string output, string name)
         {
             Match m = Regex.Matches(output, Regex.Escape(name) + @" at \(.*\) screen \((.*), (.*), (.*)\)").Last();
             Func<int, float> f = i => float.Parse(m.Groups[i].Value, CultureInfo.InvariantCulture);
@@ -46,11 +46,53 @@ namespace Tests
             string output = HostRun.Play("piratehunt", "frames 2;click TapButton;frames 60;where Player(Clone);frames 240;where Player(Clone)");
             foreach (string part in output.Split("> frames 240"))
             {
-                Vector3 p = Screen(part, "Player(Clone)");
+                Vector3 p = OnScreen(part, "Player(Clone)");
                 Assert.InRange(p.x, 0, 1080);
                 Assert.InRange(p.y, 0, 1920);
                 Assert.InRange(p.z, 5, 10);
             }
+        }
+
+        [Fact]
+        public void W5_Ready_tap_starts_death_shows_retry_and_retry_readies_again()
+        {
+            string[] screens = HostRun.Play("piratehunt",
+                "frames 2;screen;click TapButton;frames 2;screen;frames 12000;screen;click RetryButton;frames 2;screen").Split("> screen");
+            Assert.Contains("button TapButton", screens[1]);
+            Assert.DoesNotContain("ScoreText", screens[1]);
+            Assert.Contains("text ScoreText: 0", screens[2]);
+            Assert.Contains("text TopText: Best: 0", screens[2]);
+            Assert.DoesNotContain("button", screens[2]);
+            Assert.Contains("button RetryButton", screens[3]);
+            Assert.Contains("button SecondChanceButton", screens[3]);
+            Assert.Contains("button TapButton", screens[4]);
+            Assert.DoesNotContain("ScoreText", screens[4]);
+        }
+
+        [Fact]
+        public void W6_A_finished_video_gives_the_second_chance_once()
+        {
+            string output = HostRun.Play("piratehunt",
+                "frames 2;click TapButton;frames 12000;screen;click SecondChanceButton;frames 2;screen;click TapButton;frames 12000;screen");
+            string[] screens = output.Split("> screen");
+            Assert.Contains("button SecondChanceButton", screens[1]);
+            Assert.DoesNotContain("not interactable", screens[1]);
+            Assert.Contains("Advertisement.Show rewardedVideo: Finished", output);
+            Assert.Contains("button TapButton", screens[2]);
+            Assert.Contains("button RetryButton", screens[3]);
+            Assert.DoesNotContain("SecondChanceButton", screens[3]);
+        }
+
+        [Fact]
+        public void W7_Preferences_and_best_score_persist_across_a_restart()
+        {
+            string data = HostRun.NewDataPath();
+            string first = HostRun.Play("downhill", "frames 2;click OpenSettings;slide Volume 0.3;click CloseSettings;click TapButton;frames 1200;screen", data);
+            string best = Regex.Match(first, "Best: [1-9][0-9]*").Value;
+            Assert.NotEqual("", best);
+            string second = HostRun.Play("downhill", "frames 2;click OpenSettings;screen", data);
+            Assert.Contains("text TopText: " + best, second);
+            Assert.Contains("slider Volume: 0.3", second);
         }
     }
 
@@ -172,7 +214,7 @@ namespace Tests
         }
 
         [Fact]
-        public void W2_MouseInputData_clicks_when_short_and_still_holds_once_when_long_and_still()
+        public void MouseInputData_clicks_when_short_and_still_and_holds_once_when_long_and_still()
         {
             EngineLoop.Reset();
             ScriptableObject.CreateInstance<InputControllerConfig>().SetActive();
@@ -295,7 +337,7 @@ namespace Tests
         }
 
         [Fact]
-        public void W4_Camera_moves_without_overshoot_keeps_in_its_box_pauses_per_caller_and_shakes()
+        public void CameraController_moves_without_overshoot_keeps_in_its_box_pauses_per_caller_and_shakes()
         {
             EngineLoop.Reset();
             var camera = Make<CameraController>();
@@ -372,7 +414,7 @@ namespace Tests
         }
 
         [Fact]
-        public void W6_Ads_state_sets_the_video_button_look_and_only_a_finished_video_rewards()
+        public void AdsController_state_sets_the_VideoButton_look_and_only_a_finished_video_rewards()
         {
             AppBinder binder = Binder();
             AdsController ads = binder._AdsController = Make<AdsController>();
@@ -427,7 +469,7 @@ namespace Tests
         }
 
         [Fact]
-        public void W7_Preferences_and_best_score_survive_a_reload()
+        public void PreferencesService_and_HighscoreService_survive_a_reload()
         {
             AppBinder binder = Binder();
             CultureInfo culture = CultureInfo.CurrentCulture;

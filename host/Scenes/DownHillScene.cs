@@ -42,8 +42,8 @@ namespace Host
             cameraController.defaultShake = shake;
 
             binder._SuspendResumeController = SceneKit.Add<SuspendResumeController>("SuspendResumeController", root);
-            AdsController ads = binder._AdsController = SceneKit.Add<AdsController>("AdsController", root);
-            ads.GameId = "downhill";
+            binder._AdsController = SceneKit.Add<AdsController>("AdsController", root);
+            binder._AdsController.GameId = "downhill";
 
             DownHillGame.DownHillGame game = SceneKit.Add<DownHillGame.DownHillGame>("DownHillGame", root);
             binder._GameController = game;
@@ -51,15 +51,16 @@ namespace Host
             game.SoundManager = BuildSound(root);
             game.PlayerPrefab = BuildPlayer(SceneKit.Prefab("Player"));
             game.TilePrefabs = new[] { BuildTile("TileA", 1f, 1f, -6.5f), BuildTile("TileB", 0.5f, 0.8f, 6.5f) };
-            game.CharacterRenderer = SceneKit.Add<CharacterRenderer>("CharacterRenderer", root);
-            game.CharacterRenderer.transform.position = new Vector3(500, 0, 0);
-            game.CharacterRenderer.cam = SceneKit.Obj("PreviewCamera", game.CharacterRenderer.gameObject, new Vector3(500, 1, -3), typeof(Camera)).GetComponent<Camera>();
-            game.CharacterRenderer.player = SceneKit.Add<Player>("PreviewPlayer", game.CharacterRenderer.gameObject);
-            game.CharacterRenderer.player.CharacterList = Models(game.CharacterRenderer.player.gameObject);
-            game.CharacterRenderer.animator = game.CharacterRenderer.player.gameObject.AddComponent<Animator>();
+            // The character renderer stands aside with its own camera and Player.
+            CharacterRenderer preview = game.CharacterRenderer = SceneKit.Add<CharacterRenderer>("CharacterRenderer", root);
+            preview.transform.position = new Vector3(500, 0, 0);
+            preview.cam = SceneKit.Obj("PreviewCamera", preview.gameObject, new Vector3(500, 1, -3), typeof(Camera)).GetComponent<Camera>();
+            preview.player = SceneKit.Add<Player>("PreviewPlayer", preview.gameObject);
+            preview.player.CharacterList = Models(preview.player.gameObject);
+            preview.animator = preview.player.gameObject.AddComponent<Animator>();
 
             UiController ui = binder._UiController = SceneKit.Add<UiController>("UiController", root);
-            ui.Panels = new PanelController[] { BuildGameUi(ui.gameObject, ads), BuildReadyUi(ui.gameObject, game) };
+            ui.Panels = new PanelController[] { BuildGameUi(ui.gameObject), BuildReadyUi(ui.gameObject) };
             return root;
         }
 
@@ -160,7 +161,7 @@ namespace Host
             return tile;
         }
 
-        static GameUi BuildGameUi(GameObject parent, AdsController ads)
+        static GameUi BuildGameUi(GameObject parent)
         {
             GameUi gameUi = SceneKit.Ui("GameUi", parent).AddComponent<GameUi>();
             gameUi.Panel = UiPanel.InGame;
@@ -187,7 +188,7 @@ namespace Host
             return video;
         }
 
-        static DownHillReadyUi BuildReadyUi(GameObject parent, DownHillGame.DownHillGame game)
+        static DownHillReadyUi BuildReadyUi(GameObject parent)
         {
             DownHillReadyUi ready = SceneKit.Ui("ReadyUi", parent).AddComponent<DownHillReadyUi>();
             ready.Panel = UiPanel.Ready;

@@ -13,7 +13,8 @@ namespace Host
     {
         public static GameObject Build()
         {
-            Random.InitState(int.Parse(System.Environment.GetEnvironmentVariable("SEED") ?? "1"));
+            // A fixed seed: the spawn points and enemy choices, and so a file of commands, play the same every run.
+            Random.InitState(102);
             GameObject root = SceneKit.Root();
             HoldInputBehaviour hold = ScriptableObject.CreateInstance<HoldInputBehaviour>();
 
@@ -23,6 +24,7 @@ namespace Host
             gameUi.ScoreText = SceneKit.Text("ScoreText", gameUi.gameObject);
             gameUi.TopText = SceneKit.Text("TopText", gameUi.gameObject);
             gameUi.ComboText = SceneKit.Text("ComboText", gameUi.gameObject);
+            gameUi.ComboText.gameObject.SetActive(false);
             gameUi.RetryButton = SceneKit.Button("RetryButton", gameUi.gameObject, gameUi.RetryButtonClicked);
             Button video = SceneKit.Button("SecondChanceButton", gameUi.gameObject);
             VideoButton second = video.gameObject.AddComponent<VideoButton>();
@@ -63,7 +65,6 @@ namespace Host
             projectile.GetComponent<SphereCollider>().radius = 0.2f;
 
             Player player = Boat<Player>("Player", GravityObject.Team.Player, 2f, shot);
-            player.gameObject.AddComponent<Spy>();
             Enemy enemy = Boat<Enemy>("Enemy", GravityObject.Team.Enemy, 1f, shot);
             enemy.Weapons[0].CoolDown = 2f;
             enemy.Renderer = enemy.gameObject.AddComponent<MeshRenderer>();
@@ -133,5 +134,4 @@ namespace Host
             return config;
         }
     }
-    public class Spy : MonoBehaviour { void OnCollisionEnter(Collision c) { Debug.Log("HIT " + c.gameObject.name + " t=" + Time.time + (c.gameObject.GetComponent<PirateHunt.Projectile>() != null ? " from " + c.gameObject.GetComponent<PirateHunt.Projectile>().Parent.name : "")); } }
 }

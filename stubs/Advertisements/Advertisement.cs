@@ -61,7 +61,7 @@ namespace UnityEngine.Advertisements
             nextResult = result;
         }
 
-        /// <summary>Stand-in switch for tests: the state every placement reports (null: Ready once initialized).</summary>
+        /// <summary>Stand-in switch for tests: the state every placement reports (null: as above).</summary>
         public static void SetPlacementState(PlacementState? state)
         {
             forcedState = state;
