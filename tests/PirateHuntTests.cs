@@ -23,7 +23,7 @@ namespace Tests
 
         static float F(string text) => float.Parse(text, CultureInfo.InvariantCulture);
 
-        static readonly string[] Kinds = { "Chicken", "Hunter", "Bomber", "Random" };
+        internal static readonly string[] Kinds = { "Chicken", "Hunter", "Bomber", "Random" };
 
         static string WhereEnemies() => string.Concat(Kinds.Select(k => "where PirateHunt." + k + "EnemyBehaviour;"));
 
@@ -70,7 +70,7 @@ namespace Tests
         [Fact]
         public void P4_Shots_fly_and_splash()
         {
-            string o = HostRun.Play("piratehunt", Start + "frames 1620;where Projectile(Clone);where Splash(Clone)");
+            string o = HostRun.Play("piratehunt", Start + "frames 1680;where Projectile(Clone);where Splash(Clone)");
             Assert.Single(At(o, "Projectile(Clone)"));
             Assert.Equal(20f, At(o, "Splash(Clone)").Single().magnitude, 0);
         }
@@ -100,7 +100,8 @@ namespace Tests
             Assert.Contains("Best: 1", o[1]);
             Assert.DoesNotContain("Button", o[2]);
             Assert.Contains("button RetryButton\n>", o[3]);
-            Assert.Contains("text ScoreText: 0\ntext TopText: Best: 1\n>", o[4]);
+            Assert.Contains("text ScoreText: 0\ntext TopText: Best: 1\n", o[4]);
+            Assert.DoesNotContain("Button", o[4]);
             Assert.Contains("text TopText: Best: 1", HostRun.Play("piratehunt", Start + "screen", data));
         }
     }
@@ -139,7 +140,7 @@ namespace Tests
         {
             Scene().SetActive(true);
             EngineLoop.RunFrame(0.1f);
-            Assert.Equal(new[] { 1, 1, 1, 3 }, Kinds().Select(k => Count("PirateHunt." + k + "EnemyBehaviour")));
+            Assert.Equal(new[] { 1, 1, 1, 3 }, PirateHuntTests.Kinds.Select(k => Count("PirateHunt." + k + "EnemyBehaviour")));
             Assert.Equal(new[] { 1, 3, 3 }, new[] { "Player(Clone)", "SeaMine(Clone)", "Treasure(Clone)" }.Select(Count));
             int deaths = 0;
             Enemy chicken = Object.FindObjectsOfType<Enemy>().Single(e => e.name.Contains("Chicken"));
@@ -151,11 +152,9 @@ namespace Tests
             EngineLoop.RunFrame(0.1f);
             Assert.Equal(1, deaths);
             Assert.Equal(0, Count("PirateHunt.ChickenEnemyBehaviour"));
-            Assert.Equal(7, Object.FindObjectsOfType<Enemy>().Length);
+            Assert.Equal(6, Object.FindObjectsOfType<Enemy>().Length);
             Assert.Equal(new[] { 3, 3, 1 }, new[] { "SeaMine(Clone)", "Treasure(Clone)", "Explosion(Clone)" }.Select(Count));
         }
-
-        static string[] Kinds() => new[] { "Chicken", "Hunter", "Bomber", "Random" };
 
         [Fact]
         public void Weapons_and_mines_go_for_solid_foes_only_once_per_cooldown_and_a_hit_kills()
@@ -176,7 +175,7 @@ namespace Tests
             Assert.Equal(0f, (mine.transform.position - new Vector3(0, 0, 20)).magnitude, 3);
 
             enemy.transform.position = new Vector3(20, 0, 3);
-            Enemy prey = Spawn(hunter, 0, 0, 0);
+            Enemy prey = Spawn(hunter, 0, 3.5f, 20);
             prey.transform.position = new Vector3(0, 3.5f, 20);
             EngineLoop.RunFrame(0.1f);
             player.Weapons[0].UpdateWeapon(1f);

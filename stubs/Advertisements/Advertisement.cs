@@ -25,26 +25,23 @@ namespace UnityEngine.Advertisements
         public Action<ShowResult> resultCallback;
     }
 
-    /// <summary>Every placement loads (Waiting) during the frame of Initialize and is ready from the next frame on.</summary>
+    /// <summary>Every placement is NotAvailable before Initialize and Ready after it.</summary>
     public static class Advertisement
     {
         private static ShowResult? nextResult;
         private static PlacementState? forcedState;
-        private static int readyFrame;
 
         public static bool isInitialized { get; private set; }
 
         public static void Initialize(string gameId, bool testMode)
         {
             isInitialized = true;
-            readyFrame = Time.frameCount + 1;
             Debug.Log("Advertisement.Initialize " + gameId + (testMode ? " (test mode)" : ""));
         }
 
         public static PlacementState GetPlacementState(string placementId)
         {
-            return forcedState ?? (!isInitialized ? PlacementState.NotAvailable
-                : Time.frameCount < readyFrame ? PlacementState.Waiting : PlacementState.Ready);
+            return forcedState ?? (isInitialized ? PlacementState.Ready : PlacementState.NotAvailable);
         }
 
         public static void Show(string placementId, ShowOptions options)
