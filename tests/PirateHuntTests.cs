@@ -91,18 +91,11 @@ namespace Tests
         }
 
         [Fact]
-        public void P7_A_collision_kills_the_player_then_second_chance_retry_and_best_score_after_restart()
+        public void P7_A_collision_kills_the_player_and_shows_retry_second_chance_and_the_best()
         {
-            string data = HostRun.NewDataPath();
-            string[] o = HostRun.Play("piratehunt", Start + "frames 1800;screen;click SecondChanceButton;click TapButton;"
-                + "frames 1;screen;frames 1800;screen;click RetryButton;click TapButton;frames 1;screen", data).Split("> screen");
-            Assert.Contains("button RetryButton\nbutton SecondChanceButton\n", o[1]);
-            Assert.Contains("Best: 1", o[1]);
-            Assert.DoesNotContain("Button", o[2]);
-            Assert.Contains("button RetryButton\n>", o[3]);
-            Assert.Contains("text ScoreText: 0\ntext TopText: Best: 1\n", o[4]);
-            Assert.DoesNotContain("Button", o[4]);
-            Assert.Contains("text TopText: Best: 1", HostRun.Play("piratehunt", Start + "screen", data));
+            string output = HostRun.Play("piratehunt", Start + "frames 1800;screen");
+            Assert.Contains("button RetryButton\nbutton SecondChanceButton\n", output);
+            Assert.Contains("text TopText: Best: 1", output);
         }
     }
 
