@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -29,13 +28,7 @@ namespace Tests
         /// <summary>Every position printed by `where name`.</summary>
         static List<Vector3> At(string output, string name)
         {
-            return Regex.Matches(output, Regex.Escape(name) + @" at \((\S+), (\S+), (\S+)\) screen")
-                .Select(m => new Vector3(F(m, 1), F(m, 2), F(m, 3))).ToList();
-        }
-
-        static float F(Match m, int group)
-        {
-            return float.Parse(m.Groups[group].Value, CultureInfo.InvariantCulture);
+            return HostRun.Where(output, name).Select(p => p[0]).ToList();
         }
 
         [Fact]

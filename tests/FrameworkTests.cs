@@ -16,9 +16,7 @@ namespace Tests
     {
         static Vector3 OnScreen(string output, string name)
         {
-            Match m = Regex.Matches(output, Regex.Escape(name) + @" at \(.*\) screen \((.*), (.*), (.*)\)").Last();
-            Func<int, float> f = i => float.Parse(m.Groups[i].Value, CultureInfo.InvariantCulture);
-            return new Vector3(f(1), f(2), f(3));
+            return HostRun.Where(output, name).Last()[1];
         }
 
         [Fact]

@@ -20,12 +20,6 @@ namespace Tests
             return Regex.Matches(output, Regex.Escape(text)).Count;
         }
 
-        static string[] At(string output, string name)
-        {
-            Match m = Regex.Match(output, Regex.Escape(name) + @" at \(([^,]+), ([^,]+), ([^)]+)\)");
-            return new[] { m.Groups[1].Value, m.Groups[2].Value, m.Groups[3].Value };
-        }
-
         [Fact]
         public void K1_Start_staff_take_the_first_jobs_of_their_role()
         {
@@ -41,9 +35,9 @@ namespace Tests
         public void K2_Items_travel_to_the_chef_and_the_plate_to_the_final_station()
         {
             string output = Play("frames 180;where Employee0;where Salad(Clone);frames 1200;where TomatoSaladPlate(Clone);screen");
-            string[] trainee = At(output, "Employee0"), salad = At(output, "Salad(Clone)");
-            Assert.Equal(trainee[0], salad[0]);
-            Assert.Equal("2.00", salad[1]);
+            Vector3 trainee = HostRun.Where(output, "Employee0")[0][0], salad = HostRun.Where(output, "Salad(Clone)")[0][0];
+            Assert.Equal(trainee.x, salad.x);
+            Assert.Equal(2f, salad.y);
             Assert.Contains("Employee accepts job: ChefRole (Chef)", output);
             Assert.Contains("TomatoSaladPlate(Clone) at (8.00, 1.00, 0.00)", output);
             Assert.True(Count(output, "TriggerJobCreated:") > 3, "a finished job is replaced");

@@ -1,6 +1,4 @@
-using System.Globalization;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Host;
 using PirateHunt;
 using UnityEngine;
@@ -17,11 +15,8 @@ namespace Tests
         /// <summary>The world positions `where NAME` printed, in order.</summary>
         static Vector3[] At(string output, string name)
         {
-            return Regex.Matches(output, Regex.Escape(name) + @" at \((.*?), (.*?), (.*?)\)").Select(m => new Vector3(
-                F(m.Groups[1].Value), F(m.Groups[2].Value), F(m.Groups[3].Value))).ToArray();
+            return HostRun.Where(output, name).Select(p => p[0]).ToArray();
         }
-
-        static float F(string text) => float.Parse(text, CultureInfo.InvariantCulture);
 
         internal static readonly string[] Kinds = { "Chicken", "Hunter", "Bomber", "Random" };
 
