@@ -190,18 +190,18 @@ namespace Tests
             EnemyFactory factory = game.EnemyFactory;
             factory.SetPlanet(game.Planet);
             PirateHuntGame.Insatnce = game;
-            game.Player = Spawn(game.PlayerPrefab, 20, 0, 0);
-            var spot = new Vector3(0, 0, 20);
+            game.Player = Spawn(game.PlayerPrefab, 0, 0, -20);
+            var spot = new Vector3(10, 0, 10);
             Enemy hunter = factory.CreateHunterEnemy(spot);
             Enemy chicken = factory.CreateChickenEnemy(spot);
             Enemy random = factory.CreateRandomEnemy(spot);
             chicken.Turn = 1f;
             hunter.UpdateObject(0f);
             chicken.UpdateObject(0f);
-            game.Player.transform.position = new Vector3(-20, 0, 0);
-            Enemy bomber = factory.CreateBomberEnemy(spot);
+            Enemy bomber = factory.CreateBomberEnemy(new Vector3(-10, 0, 10));
             bomber.UpdateObject(0f);
-            // The player lies to the left (-1) of the hunter, then to the right (1) of the bomber.
+            // The player lies to the left (-1) of the hunter and to the right (1) of the bomber,
+            // each side mostly along z.
             Assert.Equal(new[] { -1f, 0f, 1f }, new[] { hunter.Turn, chicken.Turn, bomber.Turn });
             var pairs = new (Enemy e, EnemyBehaviourConfig c)[] { (hunter, factory.HunterConfig), (chicken, factory.ChickenConfig),
                 (random, factory.RandomConfig), (bomber, factory.BomberConfig) };

@@ -29,16 +29,16 @@ namespace PirateHunt
 		{
 		}
         /// <summary>
-        /// x is the signed offset along the enemy's right axis and y along its forward axis; both
-        /// use Vector2.Dot, which drops the z component.
+        /// x is the signed offset along the enemy's right axis and y along its forward axis, both
+        /// taken in all three axes.
         /// </summary>
         protected Vector2 DirectionTo(Vector3 position)
         {
             Vector2 res;
             res = new Vector2();
             var dir = position - Enemy.transform.position;
-            res.x = Vector2.Dot(Enemy.transform.right, dir);
-            res.y = Vector2.Dot(Enemy.transform.forward, dir);
+            res.x = Vector3.Dot(Enemy.transform.right, dir);
+            res.y = Vector3.Dot(Enemy.transform.forward, dir);
             return res;
         }
     }
