@@ -65,7 +65,7 @@ namespace Tests
         [Fact]
         public void P4_Shots_fly_and_splash()
         {
-            string o = HostRun.Play("piratehunt", Start + "frames 1680;where Projectile(Clone);where Splash(Clone)");
+            string o = HostRun.Play("piratehunt", Start + "down 0 100 960;frames 120;up 0;frames 540;where Projectile(Clone);where Splash(Clone)");
             Assert.Single(At(o, "Projectile(Clone)"));
             Assert.Equal(20f, At(o, "Splash(Clone)").Single().magnitude, 0);
         }
@@ -88,7 +88,7 @@ namespace Tests
         [Fact]
         public void P7_A_collision_kills_the_player_and_shows_retry_second_chance_and_the_best()
         {
-            string output = HostRun.Play("piratehunt", Start + "frames 1800;screen");
+            string output = HostRun.Play("piratehunt", Start + "frames 2400;screen");
             Assert.Contains("button RetryButton\nbutton SecondChanceButton\n", output);
             Assert.Contains("text TopText: Best: 1", output);
         }
