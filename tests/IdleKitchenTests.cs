@@ -87,16 +87,6 @@ namespace Tests
             Assert.Contains("text WS0Recipe0: Soup\ntext WS0Recipe1: Salad\n", output);
             Assert.Contains("text WS0Recipe0: Salad\ntext WS0Recipe1: \n", output);
         }
-
-        [Fact]
-        public void K8_Touching_staff_resolve_without_fault()
-        {
-            // Both trainees stand at the storage together; avoidance itself is not printed (see the rule test).
-            string output = Play("frames 120;where Employee0;where Employee1");
-            Assert.Contains("Employee0 at (-2.00, 0.00, -1.00)", output);
-            Assert.Contains("Employee1 at (-2.00, 0.00, -1.00)", output);
-            Assert.DoesNotContain("ERROR", output);
-        }
     }
 
     /// <summary>Inventories, wait tasks, job priorities, station claims, new groups and the recipe category rule.</summary>
@@ -217,7 +207,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Touching_staff_give_way_by_job_then_restore_differing_job_priorities()
+        public void K8_Touching_staff_give_way_by_job_then_restore_differing_job_priorities()
         {
             Reset();
             Employee a = Staff("A"), b = Staff("B");

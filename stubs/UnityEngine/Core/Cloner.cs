@@ -21,7 +21,7 @@ namespace UnityEngine
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            GameObject src = original as GameObject ?? (original as Component)?.go;
+            GameObject src = original as GameObject ?? (original as Component)?._gameObject;
             if (src == null)
             {
                 Object copy = (Object)New(original.GetType());
@@ -70,7 +70,7 @@ namespace UnityEngine
             g.components = list;
             foreach (Transform child in src.transform.children)
             {
-                Shell(child.go, g.transform, map);
+                Shell(child._gameObject, g.transform, map);
             }
             return g;
         }

@@ -6,53 +6,43 @@ namespace UnityEngine
     /// <summary>A part of a GameObject.</summary>
     public class Component : Object
     {
-        [NonSerialized] internal GameObject go = GameObject.adding;
+        [NonSerialized] internal GameObject _gameObject = GameObject.adding;
         [NonSerialized] internal bool awoken, enabledSent, started;
 
         public GameObject gameObject
         {
-            get { return go; }
+            get { return _gameObject; }
         }
 
         public Transform transform
         {
-            get { return go.transform; }
+            get { return _gameObject.transform; }
         }
 
         public string tag
         {
-            get { return go.tag; }
-            set { go.tag = value; }
+            get { return _gameObject.tag; }
+            set { _gameObject.tag = value; }
         }
 
         public bool CompareTag(string value)
         {
-            return go.tag == value;
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return go.GetComponent(type);
+            return _gameObject.tag == value;
         }
 
         public T GetComponent<T>()
         {
-            return go.GetComponent<T>();
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return go.GetComponents<T>();
+            return _gameObject.GetComponent<T>();
         }
 
         public T GetComponentInParent<T>()
         {
-            return go.GetComponentInParent<T>();
+            return _gameObject.GetComponentInParent<T>();
         }
 
         public T GetComponentInChildren<T>()
         {
-            return go.GetComponentInChildren<T>();
+            return _gameObject.GetComponentInChildren<T>();
         }
 
         internal virtual bool IsEnabled
@@ -64,29 +54,24 @@ namespace UnityEngine
     /// <summary>A component that can be enabled and disabled.</summary>
     public class Behaviour : Component
     {
-        bool on = true;
+        bool _enabled = true;
 
         public bool enabled
         {
-            get { return on; }
+            get { return _enabled; }
             set
             {
-                if (on != value)
+                if (_enabled != value)
                 {
-                    on = value;
+                    _enabled = value;
                     EngineLoop.RefreshComponent(this);
                 }
             }
         }
 
-        public bool isActiveAndEnabled
-        {
-            get { return on && enabledSent; }
-        }
-
         internal override bool IsEnabled
         {
-            get { return on; }
+            get { return _enabled; }
         }
     }
 

@@ -12,11 +12,6 @@ namespace UnityEngine
             Console.WriteLine(message ?? "Null");
         }
 
-        public static void LogWarning(object message)
-        {
-            Console.WriteLine("WARNING: " + (message ?? "Null"));
-        }
-
         public static void LogError(object message)
         {
             Console.WriteLine("ERROR: " + (message ?? "Null"));

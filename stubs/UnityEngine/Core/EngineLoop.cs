@@ -24,7 +24,6 @@ namespace UnityEngine
             Time.unscaledDeltaTime = step;
             Time.deltaTime = step * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.frameCount++;
             foreach (Component c in Live())
             {
                 if (c.enabledSent && !c.started && !c.IsDestroyed)
@@ -74,7 +73,6 @@ namespace UnityEngine
             pendingDestroy.Clear();
             Time.time = Time.deltaTime = Time.unscaledDeltaTime = 0f;
             Time.timeScale = 1f;
-            Time.frameCount = 0;
             Input.Reset();
             GUI.Boxes.Clear();
             Screen.width = 1080;
@@ -119,13 +117,13 @@ namespace UnityEngine
             }
             foreach (Transform child in g.transform.children.ToArray())
             {
-                Refresh(child.go);
+                Refresh(child._gameObject);
             }
         }
 
         internal static void RefreshComponent(Component c)
         {
-            GameObject g = c.go;
+            GameObject g = c._gameObject;
             if (c.IsDestroyed || g == null)
             {
                 return;
@@ -168,7 +166,7 @@ namespace UnityEngine
                     else if (o is Component c)
                     {
                         Kill(c);
-                        c.go.components.Remove(c);
+                        c._gameObject.components.Remove(c);
                     }
                     else
                     {
@@ -187,7 +185,7 @@ namespace UnityEngine
             }
             foreach (Transform child in g.transform.children.ToArray())
             {
-                DestroyTree(child.go);
+                DestroyTree(child._gameObject);
             }
             g.IsDestroyed = true;
         }
@@ -251,7 +249,7 @@ namespace UnityEngine
         /// <summary>Sends a message with one argument to every component on the target's GameObject.</summary>
         internal static void Send(Component target, string name, object arg)
         {
-            foreach (Component c in target.go.components.ToArray())
+            foreach (Component c in target._gameObject.components.ToArray())
             {
                 if (!c.IsDestroyed)
                 {

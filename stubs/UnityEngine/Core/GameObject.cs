@@ -10,7 +10,7 @@ namespace UnityEngine
         [ThreadStatic] internal static GameObject adding;
 
         internal List<Component> components = new List<Component>();
-        Transform tr;
+        Transform _transform;
         internal bool active = true;
 
         public string tag = "Untagged";
@@ -41,14 +41,14 @@ namespace UnityEngine
         internal GameObject(string name, bool rect)
         {
             objName = name;
-            tr = (Transform)Create(rect ? typeof(RectTransform) : typeof(Transform));
-            components.Add(tr);
+            _transform = (Transform)Create(rect ? typeof(RectTransform) : typeof(Transform));
+            components.Add(_transform);
             EngineLoop.objects.Add(this);
         }
 
         public Transform transform
         {
-            get { return tr; }
+            get { return _transform; }
         }
 
         public bool activeSelf
@@ -58,12 +58,12 @@ namespace UnityEngine
 
         public bool activeInHierarchy
         {
-            get { return active && (tr.parent == null || tr.parent.go.activeInHierarchy); }
+            get { return active && (_transform.parent == null || _transform.parent._gameObject.activeInHierarchy); }
         }
 
         internal bool InPrefab
         {
-            get { return isPrefab || (tr.parent != null && tr.parent.go.InPrefab); }
+            get { return isPrefab || (_transform.parent != null && _transform.parent._gameObject.InPrefab); }
         }
 
         public void SetActive(bool value)
@@ -82,7 +82,7 @@ namespace UnityEngine
             try
             {
                 Component c = (Component)Activator.CreateInstance(type, true);
-                c.go = this;
+                c._gameObject = this;
                 return c;
             }
             finally
@@ -122,24 +122,11 @@ namespace UnityEngine
             return (T)(object)GetComponent(typeof(T));
         }
 
-        public T[] GetComponents<T>()
-        {
-            List<T> found = new List<T>();
-            foreach (Component c in components)
-            {
-                if (c is T t)
-                {
-                    found.Add(t);
-                }
-            }
-            return found.ToArray();
-        }
-
         public T GetComponentInParent<T>()
         {
-            for (Transform t = tr; t != null; t = t.parent)
+            for (Transform t = _transform; t != null; t = t.parent)
             {
-                if (t.go.activeInHierarchy && t.go.GetComponent(typeof(T)) is T found)
+                if (t._gameObject.activeInHierarchy && t._gameObject.GetComponent(typeof(T)) is T found)
                 {
                     return found;
                 }
@@ -157,20 +144,15 @@ namespace UnityEngine
             {
                 return found;
             }
-            foreach (Transform child in tr.children)
+            foreach (Transform child in _transform.children)
             {
-                found = child.go.GetComponentInChildren<T>();
+                found = child._gameObject.GetComponentInChildren<T>();
                 if (found != null)
                 {
                     return found;
                 }
             }
             return default(T);
-        }
-
-        public bool CompareTag(string value)
-        {
-            return tag == value;
         }
     }
 }

@@ -18,14 +18,14 @@ namespace UnityEngine
             get
             {
                 Component c = this as Component;
-                return c != null && c.go != null ? c.go.objName : objName;
+                return c != null && c._gameObject != null ? c._gameObject.objName : objName;
             }
             set
             {
                 Component c = this as Component;
-                if (c != null && c.go != null)
+                if (c != null && c._gameObject != null)
                 {
-                    c.go.objName = value;
+                    c._gameObject.objName = value;
                 }
                 else
                 {

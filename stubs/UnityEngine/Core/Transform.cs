@@ -7,21 +7,21 @@ namespace UnityEngine
     /// <summary>Position, rotation and scale of a GameObject, relative to its parent.</summary>
     public class Transform : Component
     {
-        Vector3 lp;
-        Quaternion lr = Quaternion.identity;
-        Vector3 ls = Vector3.one;
-        [NonSerialized] Transform par;
+        Vector3 _localPosition;
+        Quaternion _localRotation = Quaternion.identity;
+        Vector3 _localScale = Vector3.one;
+        [NonSerialized] Transform _parent;
         [NonSerialized] internal List<Transform> children = new List<Transform>();
 
         public Transform parent
         {
-            get { return par; }
+            get { return _parent; }
             set { SetParent(value); }
         }
 
         public Transform root
         {
-            get { return par == null ? this : par.root; }
+            get { return _parent == null ? this : _parent.root; }
         }
 
         public int childCount
@@ -41,7 +41,7 @@ namespace UnityEngine
 
         public void SetParent(Transform p, bool worldPositionStays)
         {
-            if (p == par)
+            if (p == _parent)
             {
                 return;
             }
@@ -52,19 +52,19 @@ namespace UnityEngine
             {
                 position = pos;
                 rotation = rot;
-                Vector3 ps = par == null ? Vector3.one : par.lossyScale;
-                ls = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+                Vector3 ps = _parent == null ? Vector3.one : _parent.lossyScale;
+                _localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
             }
-            EngineLoop.Refresh(go);
+            EngineLoop.Refresh(_gameObject);
         }
 
         internal void Link(Transform p)
         {
-            if (par != null)
+            if (_parent != null)
             {
-                par.children.Remove(this);
+                _parent.children.Remove(this);
             }
-            par = p;
+            _parent = p;
             if (p != null)
             {
                 p.children.Add(this);
@@ -78,49 +78,37 @@ namespace UnityEngine
 
         public Vector3 localPosition
         {
-            get { return lp; }
-            set { lp = value; }
+            get { return _localPosition; }
+            set { _localPosition = value; }
         }
 
         public Quaternion localRotation
         {
-            get { return lr; }
-            set { lr = value; }
+            get { return _localRotation; }
+            set { _localRotation = value; }
         }
 
         public Vector3 localScale
         {
-            get { return ls; }
-            set { ls = value; }
+            get { return _localScale; }
+            set { _localScale = value; }
         }
 
         public Vector3 position
         {
-            get { return par == null ? lp : par.TransformPoint(lp); }
-            set { lp = par == null ? value : par.InverseTransformPoint(value); }
+            get { return _parent == null ? _localPosition : _parent.TransformPoint(_localPosition); }
+            set { _localPosition = _parent == null ? value : _parent.InverseTransformPoint(value); }
         }
 
         public Quaternion rotation
         {
-            get { return par == null ? lr : par.rotation * lr; }
-            set { lr = par == null ? value : Quaternion.Inverse(par.rotation) * value; }
+            get { return _parent == null ? _localRotation : _parent.rotation * _localRotation; }
+            set { _localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
         }
 
         public Vector3 lossyScale
         {
-            get { return par == null ? ls : Vector3.Scale(par.lossyScale, ls); }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get { return lr.eulerAngles; }
-            set { lr = Quaternion.Euler(value); }
+            get { return _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale); }
         }
 
         public Vector3 up
@@ -141,17 +129,12 @@ namespace UnityEngine
         /// <summary>Rotates about an axis in local space.</summary>
         public void Rotate(Vector3 axis, float angle)
         {
-            lr = lr * Quaternion.AngleAxis(angle, axis);
+            _localRotation = _localRotation * Quaternion.AngleAxis(angle, axis);
         }
 
         public void Rotate(float x, float y, float z)
         {
-            lr = lr * Quaternion.Euler(x, y, z);
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position, Vector3.up);
+            _localRotation = _localRotation * Quaternion.Euler(x, y, z);
         }
 
         public void LookAt(Vector3 point, Vector3 worldUp)
@@ -165,19 +148,14 @@ namespace UnityEngine
 
         public Vector3 TransformPoint(Vector3 p)
         {
-            Vector3 inParent = lp + lr * Vector3.Scale(ls, p);
-            return par == null ? inParent : par.TransformPoint(inParent);
+            Vector3 inParent = _localPosition + _localRotation * Vector3.Scale(_localScale, p);
+            return _parent == null ? inParent : _parent.TransformPoint(inParent);
         }
 
         public Vector3 InverseTransformPoint(Vector3 p)
         {
-            Vector3 v = Quaternion.Inverse(lr) * ((par == null ? p : par.InverseTransformPoint(p)) - lp);
-            return new Vector3(Div(v.x, ls.x), Div(v.y, ls.y), Div(v.z, ls.z));
-        }
-
-        public Vector3 TransformDirection(Vector3 d)
-        {
-            return rotation * d;
+            Vector3 v = Quaternion.Inverse(_localRotation) * ((_parent == null ? p : _parent.InverseTransformPoint(p)) - _localPosition);
+            return new Vector3(Div(v.x, _localScale.x), Div(v.y, _localScale.y), Div(v.z, _localScale.z));
         }
     }
 
@@ -186,7 +164,6 @@ namespace UnityEngine
     {
         public Vector2 sizeDelta;
         public Vector2 offsetMin;
-        public Vector2 offsetMax;
         public Vector2 anchoredPosition;
     }
 }

@@ -13,11 +13,6 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         internal List<Delegate> calls = new List<Delegate>();
-
-        public void RemoveAllListeners()
-        {
-            calls.Clear();
-        }
     }
 
     /// <summary>Event without arguments.</summary>
@@ -27,11 +22,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call)
         {
             calls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction call)
-        {
-            calls.Remove(call);
         }
 
         public void Invoke()
@@ -50,11 +40,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             calls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            calls.Remove(call);
         }
 
         public void Invoke(T0 arg0)

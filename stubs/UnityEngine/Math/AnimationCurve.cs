@@ -25,29 +25,6 @@ namespace UnityEngine
             Array.Sort(m_Keys, (p, q) => p.time.CompareTo(q.time));
         }
 
-        public Keyframe[] keys
-        {
-            get { return (Keyframe[])m_Keys.Clone(); }
-            set { m_Keys = (Keyframe[])value.Clone(); Array.Sort(m_Keys, (p, q) => p.time.CompareTo(q.time)); }
-        }
-
-        public int length => m_Keys.Length;
-
-        public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
-
-        public int AddKey(Keyframe key)
-        {
-            int i = 0;
-            while (i < m_Keys.Length && m_Keys[i].time < key.time) i++;
-            if (i < m_Keys.Length && m_Keys[i].time == key.time) return -1;
-            var k = new Keyframe[m_Keys.Length + 1];
-            Array.Copy(m_Keys, k, i);
-            k[i] = key;
-            Array.Copy(m_Keys, i, k, i + 1, m_Keys.Length - i);
-            m_Keys = k;
-            return i;
-        }
-
         public float Evaluate(float time)
         {
             int n = m_Keys.Length;

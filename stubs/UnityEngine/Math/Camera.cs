@@ -7,8 +7,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
         public RenderTexture targetTexture;
 
         /// <summary>The first enabled camera tagged "MainCamera" on an active scene object, else null.</summary>

@@ -25,39 +25,6 @@ namespace UnityEngine
         public static Quaternion Euler(float x, float y, float z) =>
             AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
 
-        public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
-
-        /// <summary>Euler angles in degrees, each in [0, 360).</summary>
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                // Rotation matrix R = Ry * Rx * Rz.
-                float m12 = 2f * (y * z - w * x), m10 = 2f * (x * y + w * z), m11 = 1f - 2f * (x * x + z * z);
-                double cx = Math.Sqrt(m10 * m10 + m11 * m11);
-                float ex = (float)Math.Atan2(-m12, cx), ey, ez;
-                if (cx > 1e-4)
-                {
-                    ey = (float)Math.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y));
-                    ez = (float)Math.Atan2(m10, m11);
-                }
-                else
-                {
-                    ey = (float)Math.Atan2(-2f * (x * z - w * y), 1f - 2f * (y * y + z * z));
-                    ez = 0f;
-                }
-                return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
-            }
-            set { this = Euler(value); }
-        }
-
-        private static float Wrap(float a)
-        {
-            a %= 360f;
-            if (a < 0f) a += 360f;
-            return a >= 360f ? 0f : a;
-        }
-
         public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
 
         /// <summary>Rotation whose forward is <paramref name="forward"/> and whose up leans to <paramref name="upwards"/>.</summary>
@@ -137,8 +104,6 @@ namespace UnityEngine
             return Normalize(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t,
                 a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
         }
-
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => SlerpUnclamped(a, b, Mathf.Clamp01(t));
 
         public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
         {

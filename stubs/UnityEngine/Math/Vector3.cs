@@ -11,40 +11,13 @@ namespace UnityEngine
         public float x, y, z;
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
 
         public static Vector3 zero => new Vector3(0f, 0f, 0f);
         public static Vector3 one => new Vector3(1f, 1f, 1f);
         public static Vector3 up => new Vector3(0f, 1f, 0f);
         public static Vector3 down => new Vector3(0f, -1f, 0f);
-        public static Vector3 left => new Vector3(-1f, 0f, 0f);
         public static Vector3 right => new Vector3(1f, 0f, 0f);
         public static Vector3 forward => new Vector3(0f, 0f, 1f);
-        public static Vector3 back => new Vector3(0f, 0f, -1f);
-
-        public float this[int i]
-        {
-            get
-            {
-                switch (i)
-                {
-                    case 0: return x;
-                    case 1: return y;
-                    case 2: return z;
-                    default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
-                }
-            }
-            set
-            {
-                switch (i)
-                {
-                    case 0: x = value; break;
-                    case 1: y = value; break;
-                    case 2: z = value; break;
-                    default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
-                }
-            }
-        }
 
         public float sqrMagnitude => x * x + y * y + z * z;
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
@@ -65,9 +38,6 @@ namespace UnityEngine
             new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-        public void Scale(Vector3 s) { x *= s.x; y *= s.y; z *= s.z; }
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
-        public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
 
         public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta)
         {
@@ -77,14 +47,6 @@ namespace UnityEngine
             return current + d / m * maxDelta;
         }
 
-        public static Vector3 Project(Vector3 v, Vector3 onNormal)
-        {
-            float s = Dot(onNormal, onNormal);
-            return s < Mathf.Epsilon ? zero : onNormal * (Dot(v, onNormal) / s);
-        }
-
-        public static Vector3 ProjectOnPlane(Vector3 v, Vector3 planeNormal) => v - Project(v, planeNormal);
-
         /// <summary>Unsigned angle in degrees between the two vectors.</summary>
         public static float Angle(Vector3 from, Vector3 to)
         {
@@ -93,20 +55,10 @@ namespace UnityEngine
             return (float)Math.Acos(Mathf.Clamp(Dot(from, to) / d, -1f, 1f)) * Mathf.Rad2Deg;
         }
 
-        public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis)
-        {
-            float a = Angle(from, to);
-            return Dot(axis, Cross(from, to)) < 0f ? -a : a;
-        }
-
-        public static Vector3 ClampMagnitude(Vector3 v, float max) =>
-            v.sqrMagnitude > max * max ? v.normalized * max : v;
-
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
         // Unity compares vectors approximately.
         public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 9.99999944E-11f;

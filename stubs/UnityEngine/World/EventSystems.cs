@@ -8,12 +8,7 @@ namespace UnityEngine.EventSystems
     public class EventSystem : MonoBehaviour
     {
         public static EventSystem current { get; set; }
-        public GameObject currentSelectedGameObject { get; private set; }
-
-        public void SetSelectedGameObject(GameObject selected)
-        {
-            currentSelectedGameObject = selected;
-        }
+        public GameObject currentSelectedGameObject { get; }
 
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
@@ -45,6 +40,5 @@ namespace UnityEngine.EventSystems
 
     public struct RaycastResult
     {
-        public GameObject gameObject;
     }
 }

@@ -19,12 +19,6 @@ namespace UnityEngine.AI
 
         public Vector3 velocity => currentVelocity;
 
-        public Vector3 destination
-        {
-            get { return hasDestination ? target : transform.position; }
-            set { SetDestination(value); }
-        }
-
         public bool SetDestination(Vector3 target)
         {
             this.target = target;

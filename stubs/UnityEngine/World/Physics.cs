@@ -22,7 +22,7 @@ namespace UnityEngine
         {
             Vector3 s = transform.lossyScale;
             float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z));
-            return new Shape { c = transform.TransformPoint(center), r = r, bound = r };
+            return new Shape { center = transform.TransformPoint(center), radius = r, bound = r };
         }
     }
 
@@ -35,27 +35,27 @@ namespace UnityEngine
         {
             Quaternion q = transform.rotation;
             Vector3 s = transform.lossyScale;
-            var shape = new Shape { c = transform.TransformPoint(center), box = true };
-            shape.a = new[] { q * Vector3.right, q * Vector3.up, q * Vector3.forward };
-            shape.h = new[] { Mathf.Abs(s.x * size.x) / 2, Mathf.Abs(s.y * size.y) / 2, Mathf.Abs(s.z * size.z) / 2 };
-            shape.bound = new Vector3(shape.h[0], shape.h[1], shape.h[2]).magnitude;
+            var shape = new Shape { center = transform.TransformPoint(center), box = true };
+            shape.axes = new[] { q * Vector3.right, q * Vector3.up, q * Vector3.forward };
+            shape.halfExtents = new[] { Mathf.Abs(s.x * size.x) / 2, Mathf.Abs(s.y * size.y) / 2, Mathf.Abs(s.z * size.z) / 2 };
+            shape.bound = new Vector3(shape.halfExtents[0], shape.halfExtents[1], shape.halfExtents[2]).magnitude;
             return shape;
         }
     }
 
-    /// <summary>World-space shape: a sphere (c, r) or a box (c, unit axes a, half extents h).</summary>
+    /// <summary>World-space shape: a sphere (center, radius) or a box (center, unit axes, half extents).</summary>
     internal class Shape
     {
-        public Vector3 c;
-        public float r;
+        public Vector3 center;
+        public float radius;
         public bool box;
-        public Vector3[] a;
-        public float[] h;
+        public Vector3[] axes;
+        public float[] halfExtents;
         public float bound;
 
         public bool Overlaps(Shape o)
         {
-            if ((c - o.c).magnitude >= bound + o.bound)
+            if ((center - o.center).magnitude >= bound + o.bound)
             {
                 return false;
             }
@@ -66,12 +66,12 @@ namespace UnityEngine
             if (!box || !o.box)
             {
                 Shape b = box ? this : o, s = box ? o : this;
-                Vector3 p = b.c, d = s.c - b.c;
+                Vector3 p = b.center, d = s.center - b.center;
                 for (int i = 0; i < 3; i++)
                 {
-                    p += b.a[i] * Mathf.Clamp(Vector3.Dot(d, b.a[i]), -b.h[i], b.h[i]);
+                    p += b.axes[i] * Mathf.Clamp(Vector3.Dot(d, b.axes[i]), -b.halfExtents[i], b.halfExtents[i]);
                 }
-                return (s.c - p).sqrMagnitude < s.r * s.r;
+                return (s.center - p).sqrMagnitude < s.radius * s.radius;
             }
             // Separating axis test of two oriented boxes: the 3 + 3 face axes and the 9 edge cross products.
             var R = new float[3, 3];
@@ -79,20 +79,20 @@ namespace UnityEngine
             var t = new float[3];
             for (int i = 0; i < 3; i++)
             {
-                t[i] = Vector3.Dot(o.c - c, a[i]);
+                t[i] = Vector3.Dot(o.center - center, axes[i]);
                 for (int j = 0; j < 3; j++)
                 {
-                    R[i, j] = Vector3.Dot(a[i], o.a[j]);
+                    R[i, j] = Vector3.Dot(axes[i], o.axes[j]);
                     AR[i, j] = Mathf.Abs(R[i, j]) + 1e-6f;
                 }
             }
             for (int i = 0; i < 3; i++)
             {
-                if (Mathf.Abs(t[i]) > h[i] + o.h[0] * AR[i, 0] + o.h[1] * AR[i, 1] + o.h[2] * AR[i, 2])
+                if (Mathf.Abs(t[i]) > halfExtents[i] + o.halfExtents[0] * AR[i, 0] + o.halfExtents[1] * AR[i, 1] + o.halfExtents[2] * AR[i, 2])
                 {
                     return false;
                 }
-                if (Mathf.Abs(t[0] * R[0, i] + t[1] * R[1, i] + t[2] * R[2, i]) > h[0] * AR[0, i] + h[1] * AR[1, i] + h[2] * AR[2, i] + o.h[i])
+                if (Mathf.Abs(t[0] * R[0, i] + t[1] * R[1, i] + t[2] * R[2, i]) > halfExtents[0] * AR[0, i] + halfExtents[1] * AR[1, i] + halfExtents[2] * AR[2, i] + o.halfExtents[i])
                 {
                     return false;
                 }
@@ -103,8 +103,8 @@ namespace UnityEngine
                 for (int j = 0; j < 3; j++)
                 {
                     int j1 = (j + 1) % 3, j2 = (j + 2) % 3;
-                    float ra = h[i1] * AR[i2, j] + h[i2] * AR[i1, j];
-                    float rb = o.h[j1] * AR[i, j2] + o.h[j2] * AR[i, j1];
+                    float ra = halfExtents[i1] * AR[i2, j] + halfExtents[i2] * AR[i1, j];
+                    float rb = o.halfExtents[j1] * AR[i, j2] + o.halfExtents[j2] * AR[i, j1];
                     if (Mathf.Abs(t[i2] * R[i1, j] - t[i1] * R[i2, j]) > ra + rb)
                     {
                         return false;
@@ -115,44 +115,38 @@ namespace UnityEngine
         }
 
         /// <summary>Ray (unit dir) entry point; as in Unity a ray starting inside the shape does not hit it.</summary>
-        public bool Cast(Vector3 origin, Vector3 dir, out float distance, out Vector3 normal)
+        public bool Cast(Vector3 origin, Vector3 dir, out float distance)
         {
             distance = 0f;
-            normal = Vector3.zero;
-            Vector3 oc = origin - c;
+            Vector3 oc = origin - center;
             if (!box)
             {
-                float b = Vector3.Dot(oc, dir), cc = oc.sqrMagnitude - r * r, disc = b * b - cc;
+                float b = Vector3.Dot(oc, dir), cc = oc.sqrMagnitude - radius * radius, disc = b * b - cc;
                 if (cc < 0f || disc < 0f || -b - Mathf.Sqrt(disc) < 0f)
                 {
                     return false;
                 }
                 distance = -b - Mathf.Sqrt(disc);
-                normal = (origin + dir * distance - c).normalized;
                 return true;
             }
             float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
             for (int i = 0; i < 3; i++)
             {
-                float o = Vector3.Dot(oc, a[i]), d = Vector3.Dot(dir, a[i]);
+                float o = Vector3.Dot(oc, axes[i]), d = Vector3.Dot(dir, axes[i]);
                 if (Mathf.Abs(d) < 1e-9f)
                 {
-                    if (Mathf.Abs(o) > h[i])
+                    if (Mathf.Abs(o) > halfExtents[i])
                     {
                         return false;
                     }
                     continue;
                 }
-                float t1 = (-h[i] - o) / d, t2 = (h[i] - o) / d;
+                float t1 = (-halfExtents[i] - o) / d, t2 = (halfExtents[i] - o) / d;
                 if (t1 > t2)
                 {
                     float k = t1; t1 = t2; t2 = k;
                 }
-                if (t1 > tmin)
-                {
-                    tmin = t1;
-                    normal = a[i] * (d > 0f ? -1f : 1f);
-                }
+                tmin = Mathf.Max(tmin, t1);
                 tmax = Mathf.Min(tmax, t2);
             }
             distance = tmin;
@@ -164,8 +158,6 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider { get; }
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
 
         internal Collision(Collider other)
         {
@@ -176,7 +168,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point;
-        public Vector3 normal;
         public float distance;
         public Collider collider;
         public Transform transform => collider != null ? collider.transform : null;
@@ -202,9 +193,9 @@ namespace UnityEngine
             Vector3 dir = ray.direction.normalized;
             foreach (Collider col in Live())
             {
-                if (col.gameObject.layer != 2 && col.GetShape().Cast(ray.origin, dir, out float d, out Vector3 n) && d <= maxDistance)
+                if (col.gameObject.layer != 2 && col.GetShape().Cast(ray.origin, dir, out float d) && d <= maxDistance)
                 {
-                    hits.Add(new RaycastHit { point = ray.origin + dir * d, normal = n, distance = d, collider = col });
+                    hits.Add(new RaycastHit { point = ray.origin + dir * d, distance = d, collider = col });
                 }
             }
             hits.Sort((x, y) => x.distance.CompareTo(y.distance));

@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        public bool enabled = true;
         Material shared;
         [System.NonSerialized] bool ownsMaterial;
 
@@ -38,7 +37,6 @@ namespace UnityEngine
     public class Material : Object
     {
         public Color color = Color.white;
-        public Texture mainTexture;
         Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
         Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
 
@@ -50,7 +48,6 @@ namespace UnityEngine
         {
             name = source.name;
             color = source.color;
-            mainTexture = source.mainTexture;
             offsets = new Dictionary<string, Vector2>(source.offsets);
             scales = new Dictionary<string, Vector2>(source.scales);
         }
@@ -114,13 +111,10 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
-        public int depth { get; set; }
-
         public RenderTexture(int width, int height, int depth)
         {
             this.width = width;
             this.height = height;
-            this.depth = depth;
         }
     }
 
@@ -131,7 +125,7 @@ namespace UnityEngine
 
     public enum TextAnchor
     {
-        UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight
+        MiddleCenter
     }
 
     /// <summary>3D text; it draws through a MeshRenderer, added with it when its GameObject has no Renderer.</summary>
@@ -145,9 +139,9 @@ namespace UnityEngine
 
         public TextMesh()
         {
-            if (go != null && go.GetComponent<Renderer>() == null)
+            if (_gameObject != null && _gameObject.GetComponent<Renderer>() == null)
             {
-                go.AddComponent<MeshRenderer>();
+                _gameObject.AddComponent<MeshRenderer>();
             }
         }
     }

@@ -5,7 +5,7 @@ namespace TMPro
 {
     public enum TextAlignmentOptions
     {
-        Left, Center, Right
+        Center
     }
 
     public class TextMeshPro : Component

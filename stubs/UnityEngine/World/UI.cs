@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.UI: Graphic, Text, Image, RawImage, Selectable, Button, Toggle, Slider,
+// Stand-in for the Unity engine (UnityEngine.UI: Graphic, Text, RawImage, Selectable, Button, Toggle, Slider,
 // ScrollRect): widget state and events; nothing is drawn or hit-tested.
 using UnityEngine.Events;
 
@@ -6,17 +6,11 @@ namespace UnityEngine.UI
 {
     public class Graphic : MonoBehaviour
     {
-        public Color color = Color.white;
     }
 
     public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
-    }
-
-    public class Image : Graphic
-    {
     }
 
     public class RawImage : Graphic
@@ -45,17 +39,17 @@ namespace UnityEngine.UI
         }
 
         public ToggleEvent onValueChanged = new ToggleEvent();
-        bool on;
+        bool _isOn;
 
         /// <summary>onValueChanged fires only when the value changes.</summary>
         public bool isOn
         {
-            get { return on; }
+            get { return _isOn; }
             set
             {
-                if (on != value)
+                if (_isOn != value)
                 {
-                    on = value;
+                    _isOn = value;
                     onValueChanged.Invoke(value);
                 }
             }
