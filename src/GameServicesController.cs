@@ -54,8 +54,7 @@ public class GameServicesController
 
     public static void SendHighscore(string id, long score, System.Action<bool> callback = null)
     {
-        // When logged out, this starts a login whose success sends the score again, then still
-        // goes on to report it straight away.
+        // When logged out, this starts a login whose success sends the score, and returns.
         if (!isLoggedIn)
         {
             Login((bool success) => {
@@ -64,6 +63,7 @@ public class GameServicesController
                     SendHighscore(id, score, callback);
                 }
             });
+            return;
         }
 
 
@@ -83,8 +83,8 @@ public class GameServicesController
     }
 
     /// <summary>
-    /// Both the login path and the direct path can call callback; a null callback throws once the
-    /// leaderboard UI returns.
+    /// When logged out, the leaderboard opens only after a successful login; a null callback throws
+    /// once the leaderboard UI returns.
     /// </summary>
     public static void ShowHighscore(string id, System.Action<string> callback)
     {
@@ -96,6 +96,7 @@ public class GameServicesController
                     ShowHighscore(id, callback);
                 }
             });
+            return;
         }
 
         NPBinding.GameServices.ShowLeaderboardUIWithGlobalID(id, eLeaderboardTimeScope.ALL_TIME, (string error) => { callback(error); });
@@ -114,6 +115,7 @@ public class GameServicesController
                     ShowAchievements(callback);
                 }
             });
+            return;
         }
 
         NPBinding.GameServices.ShowAchievementsUI(error => { callback(error); });
@@ -132,6 +134,7 @@ public class GameServicesController
                     CompleteAchievements(id, percent, callback);
                 }
             });
+            return;
         }
 
         NPBinding.GameServices.ReportProgressWithGlobalID(id, percent, (bool success, string error) =>

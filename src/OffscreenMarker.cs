@@ -23,9 +23,8 @@ public class OffscreenMarker : MonoBehaviour
         var screenPoint = cam.WorldToScreenPoint(transform.position);
         if (screenPoint.y - offset.y < 0)
         {
-            // Keeps the camera distance, so the clamped point stays at the same depth as the
-            // object.
-            var newPosition = cam.ScreenToWorldPoint(new Vector3(screenPoint.x, 0, Vector3.Distance(transform.position, cam.transform.position)) + offset);
+            // Keeps the view depth, so the clamped point stays at the same depth as the object.
+            var newPosition = cam.ScreenToWorldPoint(new Vector3(screenPoint.x, 0, screenPoint.z) + offset);
             transform.position = newPosition;
         }
     }

@@ -349,6 +349,23 @@ namespace Tests
         }
 
         [Fact]
+        public void D6_After_a_used_second_chance_retry_and_a_tap_start_a_new_run()
+        {
+            Game game = Scene();
+            ReadyUi ready = AppBinder.Ui.GetPanel<ReadyUi>(UiPanel.Ready);
+            ready.ScreenTapped();
+            Rider().Die();
+            game.GetGameUi().SecondChanceVideoCompleted();
+            ready.ScreenTapped();
+            Rider().Die();
+            game.GetGameUi().RetryButtonClicked();
+            Frames(1);
+            ready.ScreenTapped();
+            var values = (Dictionary<string, object>)typeof(Animator).GetField("values", Private).GetValue(Rider().Animator);
+            Assert.True(values.ContainsKey("Running"));
+        }
+
+        [Fact]
         public void D9_The_scarf_texture_scrolls_with_time()
         {
             Scene();

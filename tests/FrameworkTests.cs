@@ -332,6 +332,14 @@ namespace Tests
             Input.RemoveTouch(0);
             EngineLoop.RunFrame(0.1f);
             Assert.Equal("D>UD<T<UD>L>U", log);
+            // A second finger while the first is held: the first still gives one tap and one up.
+            log = "";
+            frame(100);
+            Input.SetTouch(1, new Vector2(1000, 960));
+            EngineLoop.RunFrame(0.1f);
+            Input.RemoveTouch(0);
+            EngineLoop.RunFrame(0.1f);
+            Assert.Equal("D<D<T<U", log);
         }
 
         [Fact]
@@ -459,6 +467,9 @@ namespace Tests
                 Assert.Equal(1, rewards);
                 button.OnlyShowReady = true;
                 Assert.Equal("", look(PlacementState.Disabled));
+                UnityEngine.Object.Destroy(button.gameObject);
+                EngineLoop.RunFrame(0.1f);
+                Assert.Equal("", look(PlacementState.Ready));
             }
             finally
             {

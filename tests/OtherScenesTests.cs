@@ -74,7 +74,7 @@ namespace Tests
     public class OtherRulesTests
     {
         [Fact]
-        public void Failed_login_stays_logged_out_and_a_score_sent_then_fails()
+        public void Failed_login_stays_logged_out_and_calls_while_logged_out_run_once_after_the_login()
         {
             EngineLoop.Reset();
             GameServicesController.Logout();
@@ -86,9 +86,19 @@ namespace Tests
             GameServicesController.SendHighscore("Default", 7, results.Add);
             Assert.False(GameServicesController.isLoggedIn);
             Assert.Empty(NPBinding.GameServices.Scores);
+            GameServicesController.SendHighscore("Default", 7, results.Add);
             GameServicesController.Login(results.Add);
-            GameServicesController.Login(results.Add);
-            Assert.Equal(new[] { false, false, true }, results);
+            Assert.Equal(new[] { false, true }, results);
+            var shown = new List<string>();
+            foreach (Action call in new Action[] {
+                () => GameServicesController.ShowHighscore("Default", shown.Add),
+                () => GameServicesController.ShowAchievements(shown.Add),
+                () => GameServicesController.CompleteAchievements("A", 50, ok => shown.Add("A" + ok)) })
+            {
+                GameServicesController.Logout();
+                call();
+            }
+            Assert.Equal(new string[] { null, null, "ATrue" }, shown);
             GameServicesController.Logout();
         }
 

@@ -14,7 +14,7 @@ namespace WELTENEX
 		protected float timeSinceStart = 0;
 		protected float timeSinceLastStart = 0;
 		protected float strongestShake = 0;
-		protected float weakestShake = 0;
+		protected float weakestShake = float.MaxValue;
 
 		/// <summary>
 		/// Adds a shake that starts now

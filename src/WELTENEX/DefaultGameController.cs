@@ -48,6 +48,8 @@ namespace WELTENEX
 		{
 			AppBinder.Ui.CloseAllPanel();
 			AppBinder.Ui.OpenPanel<ReadyUi>(UiPanel.Ready);
+			// A second chance swapped the tap callback, so a fresh game starts it again.
+			readyUi.SetTapCallback(StartGame);
 			LoadGame();
 		}
 

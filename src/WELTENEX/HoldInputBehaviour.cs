@@ -24,7 +24,9 @@ namespace WELTENEX
 			{
 				return;
 			}
-			// Use first mouse only
+			// Use first mouse only; removing first keeps one subscription when a later touch
+			// arrives while it is held.
+			mouseInputDatas[0].Released -= OnReleased;
 			mouseInputDatas[0].Released += OnReleased;
 			if (Down != null)
 			{
@@ -33,7 +35,7 @@ namespace WELTENEX
 		}
 		void OnReleased(MouseInputData mouseInputData)
 		{
-			mouseInputData.Released += OnReleased;
+			mouseInputData.Released -= OnReleased;
 			if (Up != null)
 			{
 				Up();

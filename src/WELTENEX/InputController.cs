@@ -37,6 +37,9 @@ namespace WELTENEX
             for (int i = 0; i < Input.touchCount; i++)
             {
                 var touch = Input.GetTouch(i);
+                // Finger ids past the supported slots have no MouseInputData and are ignored.
+                if (touch.fingerId >= SUPPORTED_TOUCHES)
+                    continue;
 
                 // Update already existing MouseInputData
                 UpdateMouseData(touch.fingerId, true, touch.position);
@@ -149,8 +152,9 @@ namespace WELTENEX
 
             var cam = Camera.main;
             Ray ray = cam.ScreenPointToRay(data.CurrentPosition);
-            // Hits are only checked up to 100 units from the main camera.
+            // Hits are only checked up to 100 units from the main camera, and sorted nearest first.
             RaycastHit[] hits = Physics.RaycastAll(ray, 100);
+            Array.Sort(hits, (x, y) => x.distance.CompareTo(y.distance));
 
             var inputReceivers = new List<IInputReceiver>();
             for (int i = 0; i < hits.Length; i++)
@@ -180,7 +184,7 @@ namespace WELTENEX
         {
             for (int i = 0; i < receiverList.Count; i++)
             {
-                // Receivers are asked in hit order; the first that returns true stops the rest.
+                // Receivers are asked nearest first; the first that returns true stops the rest.
                 if (receiverList[i].HandleMouseInput(data))
                     break;
             }

@@ -16,12 +16,11 @@ namespace WELTENEX
         }
 
         /// <summary>
-        /// Every new touch while slot 0 is held subscribes again to the same data, so one click can
-        /// raise Tap more than once.
+        /// Only a new touch in slot 0 subscribes, so a later touch while it is held adds nothing.
         /// </summary>
         private void OnMouseDown(MouseInputData[] mouseInputDatas, MouseInputData a)
         {
-            if (mouseInputDatas[0] == null)
+            if (mouseInputDatas[0] != a)
                 return;
 
             mouseInputDatas[0].Clicked += OnClicked;

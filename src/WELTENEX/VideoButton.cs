@@ -19,9 +19,15 @@ namespace WELTENEX
         public override void Initialize()
         {
             base.Initialize();
-            // The handler stays subscribed, so the button keeps following ads state changes.
+            // The handler stays subscribed until the button is destroyed, so the button keeps
+            // following ads state changes.
             AppBinder.Ads.StateChanged += OnStateChanged;
             UpdateState();
+        }
+
+        private void OnDestroy()
+        {
+            AppBinder.Ads.StateChanged -= OnStateChanged;
         }
 
         private void UpdateState()

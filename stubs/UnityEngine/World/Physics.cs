@@ -182,11 +182,18 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
         {
             RaycastHit[] hits = RaycastAll(ray, maxDistance);
-            hitInfo = hits.Length > 0 ? hits[0] : default(RaycastHit);
+            hitInfo = default(RaycastHit);
+            foreach (RaycastHit hit in hits)
+            {
+                if (hitInfo.collider == null || hit.distance < hitInfo.distance)
+                {
+                    hitInfo = hit;
+                }
+            }
             return hits.Length > 0;
         }
 
-        /// <summary>Every hit within maxDistance, nearest first; the Ignore Raycast layer (2) is skipped.</summary>
+        /// <summary>Every hit within maxDistance, in no set order as in Unity; the Ignore Raycast layer (2) is skipped.</summary>
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity)
         {
             var hits = new List<RaycastHit>();
@@ -198,7 +205,6 @@ namespace UnityEngine
                     hits.Add(new RaycastHit { point = ray.origin + dir * d, distance = d, collider = col });
                 }
             }
-            hits.Sort((x, y) => x.distance.CompareTo(y.distance));
             return hits.ToArray();
         }
 
