@@ -19,7 +19,7 @@ namespace DownHillGame
             // scheduled.
             CancelLocalNotification();
 
-            NPBinding.UI.ShowToast("ScheduleLocalNotification", eToastMessageLength.SHORT);
+            UnityEngine.Debug.Log("ScheduleLocalNotification");
 
             // Register for supported notification features.
             NPBinding.NotificationService.RegisterNotificationTypes(NotificationType.Alert);

@@ -204,8 +204,8 @@ namespace DownHillGame
             }
 
             // Degrees become their natural log, so 20° gives about 3.0. Angles of 1° or less give
-            // zero or less and skip the effector below.
-            angle = Mathf.Log(angle); // mathematics makes this game kind of hard ^^
+            // zero and skip the effector below.
+            angle = Mathf.Max(0f, Mathf.Log(angle)); // mathematics makes this game kind of hard ^^
 
             float rotationAngleEffector = 1f;
 
@@ -234,18 +234,19 @@ namespace DownHillGame
                 }
                 else
                 {
-                    obstacles.RemoveAt(i);
+                    obstacles.RemoveAt(i--);
                 }
             }
 
             //Handle StateChange
             if (stateTimer > 0f)
             {
-                // Five seconds after the last accepted SetState, the rider drops back to state 0.
+                // Five seconds after the last accepted SetState, the rider drops back to state 0 once.
                 stateTimer -= dTime;
                 if (stateTimer <= 0f)
                 {
                     SetState(0);
+                    stateTimer = 0f;
                 }
             }
         }

@@ -51,7 +51,7 @@ namespace DownHillGame
 
             for (int i = 0; i < to.Length; i++)
             {
-                to[i].volume += TransitionSpeed;
+                to[i].volume = Mathf.Min(MasterVolume, to[i].volume + TransitionSpeed);
                 if (to[i].volume < MasterVolume)
                 {
                     transitioning = true;
@@ -62,15 +62,15 @@ namespace DownHillGame
         public void Initialize()
         {
             Helper.Initialize();
+            // Both setters return early until this flag is set, so it is set before they apply the
+            // stored preferences.
+            initialized = true;
             // Volume is stored as thousandths, so 750 reads as 0.75.
             MasterVolume = AppBinder.Prefs.GetInt("masterVolume") * .001f;
             SetMasterVolume(MasterVolume);
             
             IsMuted = AppBinder.Prefs.GetInt("isMuted") == 1;
             SetMuted(IsMuted);
-
-            // Both setters return early until this flag is set.
-            initialized = true;
         }
 
         public void PlayMenuMusic()
