@@ -74,9 +74,13 @@ namespace Tests
         [Fact]
         public void K6_Dragging_moves_the_camera_along_the_kitchen()
         {
-            string output = Play("frames 2;where MainCamera;down 0 540 900;frames 2;move 0 540 1000;frames 120;where MainCamera");
+            string drag = "frames 2;move 0 540 1000;frames 120;where MainCamera;";
+            string output = Play("frames 2;where MainCamera;down 0 540 900;" + drag
+                + "up 0;frames 1;down 0 540 900;down 1 600 900;frames 2;up 1;" + drag);
             Assert.Contains("MainCamera at (0.00, 8.00, -8.00)", output);
             Assert.Contains("MainCamera at (0.00, 8.00, 2.00)", output);
+            // A second finger that is lifted again leaves the first one panning.
+            Assert.Contains("MainCamera at (0.00, 8.00, 12.00)", output);
         }
 
         [Fact]

@@ -64,8 +64,9 @@ namespace IdleKitchen
 
 		private void ResolveCurrentState ()
 		{
-			// RemoveInput also re-checks the state, and the list is cleared after the loop.
-			for (int i = 0; i < inputDatas.Count; i++)
+			// RemoveInput also drops each input from the list and re-checks the state, so the loop
+			// runs backwards.
+			for (int i = inputDatas.Count - 1; i >= 0; i--)
 			{
 				RemoveInput (inputDatas [i]);
 			}
@@ -113,6 +114,7 @@ namespace IdleKitchen
 		{
 			input.Moved -= InputOnMoved;
 			input.Released -= RemoveInput;
+			inputDatas.Remove (input);
 			CheckState ();
 		}
 

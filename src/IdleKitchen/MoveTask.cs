@@ -30,12 +30,13 @@ namespace IdleKitchen
             }
 
             base.SetEmployee(newEmployee);
-            startDistance = GetDistance();
+            startDistance = currentDistance = GetDistance();
             currentEmployee.Puppet.SetTarget(target);
         }
 
         private void CheckDistance()
         {
+            currentDistance = GetDistance();
             if(IsInRange())
             {
                 Complete();   
@@ -48,9 +49,8 @@ namespace IdleKitchen
 
         public override float GetProgress()
         {
-            // currentDistance is never updated, so progress stays 1 here; a zero start distance
-            // gives NaN, which Clamp01 does not catch.
-            return Mathf.Clamp01(1f - currentDistance / startDistance);
+            // currentDistance is taken at each update; an employee that starts at the target is done.
+            return startDistance > 0f ? Mathf.Clamp01(1f - currentDistance / startDistance) : 1f;
         }
     }
 }

@@ -31,6 +31,11 @@ namespace IdleKitchen
             EventBus.JobCompleted += OnJobCompleted;
         }
 
+        private void OnDestroy()
+        {
+            EventBus.JobCompleted -= OnJobCompleted;
+        }
+
         /// <summary>
         /// Overwrites any current owner without checking.
         /// </summary>
