@@ -37,6 +37,13 @@ namespace PirateHunt
       Die (null);
     }
 
+    public override void Die (GravityObject theKiller = null)
+    {
+      // A shot that dies first leaves its target's Died event.
+      Target.Died -= TargetDied;
+      base.Die (theKiller);
+    }
+
     private void Move (float dTime)
     {
       // Blends the shot's own heading with the direction to the target. SelfGuided 0.2 gives 80%

@@ -126,6 +126,7 @@ namespace PirateHunt
     {
       if (enemies.Contains (enemy)) {
         enemies.Remove (enemy);
+        enemy.Died -= OnEnemyDied;
       }
     }
 

@@ -40,8 +40,9 @@ namespace PirateHunt
       // is shot at once.
       currentCoolDown -= dTime;
 
-      // The weapon updates the projectiles it fired itself, once per UpdateWeapon call.
-      for (int a = 0; a < projectiles.Count; a++) {
+      // The weapon updates the projectiles it fired itself, once per UpdateWeapon call. The loop
+      // runs backwards because a projectile that dies leaves the list.
+      for (int a = projectiles.Count - 1; a >= 0; a--) {
         projectiles[a].UpdateObject (dTime);
       }
       CheckEnemyInRange ();
@@ -95,8 +96,8 @@ namespace PirateHunt
     {
       if (!enemies.Contains (enemy)) {
         enemies.Add (enemy);
-        // Subscribed once per foe, so a foe that dies drops out even while still inside the
-        // trigger.
+        // Subscribed while the foe is in range, so a foe that dies drops out even while still
+        // inside the trigger.
         enemy.Died += OnEnemyDied;
       }
     }
@@ -110,6 +111,7 @@ namespace PirateHunt
     {
       if (enemies.Contains (enemy)) {
         enemies.Remove (enemy);
+        enemy.Died -= OnEnemyDied;
       }
     }
 
