@@ -76,9 +76,7 @@ namespace PirateHunt
 
 		protected virtual void SpawnDiePrefab()
 		{
-            // Despite its name, ShouldSpawnDiePrefab returns true when there is no prefab, and in
-            // that case spawning is skipped.
-            if (ShouldSpawnDiePrefab())
+            if (ShouldSkipDiePrefab())
 			{
 				return;
 			}
@@ -90,7 +88,7 @@ namespace PirateHunt
 			newDieObject.transform.rotation = transform.rotation;
 		}
 
-        protected virtual bool ShouldSpawnDiePrefab()
+        protected virtual bool ShouldSkipDiePrefab()
 		{
             return DiePrefab == null;
 		}

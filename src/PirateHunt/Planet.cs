@@ -20,8 +20,8 @@ namespace PirateHunt
     }
 
     /// <summary>
-    /// A second registration of the same object is ignored, so no object is updated twice in one
-    /// tick.
+    /// A second registration of the same object is ignored, so UpdatePlanet advances each object at
+    /// most once per call.
     /// </summary>
     public void RegisterObject (GravityObject gravityObject)
     {

@@ -130,10 +130,10 @@ namespace PirateHunt
       }
     }
 
-    protected override bool ShouldSpawnDiePrefab ()
+    protected override bool ShouldSkipDiePrefab ()
     {
-      // The death effect spawns only if another team killed the mine and the base also allows it.
-      return killer != null && killer.CurrentTeam != CurrentTeam && base.ShouldSpawnDiePrefab ();
+      // The death effect is skipped only if another team killed the mine and there is no prefab.
+      return killer != null && killer.CurrentTeam != CurrentTeam && base.ShouldSkipDiePrefab ();
     }
   }
 }
