@@ -99,8 +99,8 @@ namespace DownHillGame
             float left = 0;
             if (Physics.Raycast(testRay, out hit))
             {
-                // The 2-unit inset kills the player just before the sprite leaves the screen; if a
-                // ray misses, that bound stays 0.
+                // The 2-unit margin lets the player go 2 units past the screen edge before dying; if
+                // a ray misses, that bound stays 0.
                 left = hit.point.x + 2;
             }
 

@@ -19,15 +19,15 @@ namespace jalteren.DepthMap
             DisplayImage.texture = Renderer.HeightTexture;
             // Unsubscribed in OnDestroy. Each newly created render texture replaces the displayed
             // one.
-            Renderer.NewTextureCreated += GeneratorOnNewTextureCreated;
+            Renderer.NewTextureCreated += RendererOnNewTextureCreated;
         }
 
         private void OnDestroy()
         {
-            Renderer.NewTextureCreated -= GeneratorOnNewTextureCreated;
+            Renderer.NewTextureCreated -= RendererOnNewTextureCreated;
         }
 
-        private void GeneratorOnNewTextureCreated(RenderTexture renderTexture)
+        private void RendererOnNewTextureCreated(RenderTexture renderTexture)
         {
             DisplayImage.texture = renderTexture;
         }
