@@ -62,7 +62,7 @@ namespace IdleKitchen
             moveTask.Completed -= OnCompletedMove;
             moveTask = null;
 
-            // Only logs; the task still switches to progressing next frame even when out of range.
+            // Only logs; if still out of range, the next frame starts a new walk.
             if(!IsInRange())
             {
                 Debug.LogError("MoveTask arrieved at destination but this task(" + this + ") is not in range!");

@@ -118,11 +118,11 @@ namespace IdleKitchen
 			CheckState ();
 		}
 
-		private void InputOnMoved (MouseInputData mouseInputData, Vector2 vector2)
+		private void InputOnMoved (MouseInputData mouseInputData, Vector2 diff)
 		{
 			if (state == State.Move)
 			{
-				Move (vector2);
+				Move (diff);
 			}
 			else if (state == State.Zoom)
 			{

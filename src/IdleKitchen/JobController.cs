@@ -71,12 +71,12 @@ namespace IdleKitchen
         public static void CreateJob()
         {
             List<WorkStationGroupSlot> groupSlots = WorkStationController.WorkStationGroups;
-            WorkStationGroup groupSlot = groupSlots[Random.Range(0, groupSlots.Count)].WorkStationGroup;
-            WorkStation workStation = groupSlot.GetWorkStation();
+            WorkStationGroup group = groupSlots[Random.Range(0, groupSlots.Count)].WorkStationGroup;
+            WorkStation workStation = group.GetWorkStation();
 
             groupSlots = WorkStationController.StorageGroups;
-            groupSlot = groupSlots[Random.Range(0, groupSlots.Count)].WorkStationGroup;
-            WorkStation storageStation = groupSlot.GetWorkStation();
+            group = groupSlots[Random.Range(0, groupSlots.Count)].WorkStationGroup;
+            WorkStation storageStation = group.GetWorkStation();
 
             Job newJob = new Job();
             newJob._debugName = "SimpleTask";
@@ -108,9 +108,9 @@ namespace IdleKitchen
             newJob1.Role = Binder.Instance.TraineeRole;
             newJob1.Tasks = new Task[2];
             newJob1.Tasks[0] = CreatePickUpTask(null, Binder.Instance.Salad);
-            DropTask df = CreateDropTask(null);
-            WorkStation workStationSalad = df.GetWorkstation();
-            newJob1.Tasks[1] = df;
+            DropTask dropTask = CreateDropTask(null);
+            WorkStation workStationSalad = dropTask.GetWorkstation();
+            newJob1.Tasks[1] = dropTask;
 
             Job newJob2 = new Job();
             newJob2._debugName = "TomatoTask";
@@ -119,9 +119,9 @@ namespace IdleKitchen
             newJob2.Tasks[0] = CreatePickUpTask(null, Binder.Instance.Tomato);
             // The tomato drop gets the salad drop's station so both ingredients land in the same
             // place.
-            df = CreateDropTask(workStationSalad);
-            workStationSalad = df.GetWorkstation();
-            newJob2.Tasks[1] = df;
+            dropTask = CreateDropTask(workStationSalad);
+            workStationSalad = dropTask.GetWorkstation();
+            newJob2.Tasks[1] = dropTask;
 
             
 
@@ -129,12 +129,12 @@ namespace IdleKitchen
             newJob3._debugName = "ComplexSaladTask";
             newJob3.Role = Binder.Instance.ChefRole;
             newJob3.Tasks = new Task[4];
-            WaitTask w = new WaitTask(null);
+            WaitTask waitTask = new WaitTask(null);
             // The wait targets each drop task, so the chef starts only after both ingredients are
             // at the station.
-            w.WaitFor(newJob1.Tasks[1]);
-            w.WaitFor(newJob2.Tasks[1]);
-            newJob3.Tasks[0] = w;
+            waitTask.WaitFor(newJob1.Tasks[1]);
+            waitTask.WaitFor(newJob2.Tasks[1]);
+            newJob3.Tasks[0] = waitTask;
             newJob3.Tasks[1] = CreateProcessTask(workStationSalad, Binder.Instance.TomatoSaladPlate);
             newJob3.Tasks[2] = CreatePickUpTask(workStationSalad, null);
             newJob3.Tasks[3] = CreateFinalDropTask();
@@ -167,8 +167,8 @@ namespace IdleKitchen
             if(workstation == null)
             {
                 List<WorkStationGroupSlot> groupSlots = WorkStationController.StorageGroups;
-                WorkStationGroup groupSlot = groupSlots[Random.Range(0, groupSlots.Count)].WorkStationGroup;
-                workstation = groupSlot.GetWorkStation();
+                WorkStationGroup group = groupSlots[Random.Range(0, groupSlots.Count)].WorkStationGroup;
+                workstation = group.GetWorkStation();
             }
 
             return new PickUpTask(workstation, item, freeStation);
@@ -181,8 +181,8 @@ namespace IdleKitchen
             if(workstation == null)
             {
                 List<WorkStationGroupSlot> groupSlots = WorkStationController.WorkStationGroups;
-                WorkStationGroup groupSlot = groupSlots[Random.Range(0, groupSlots.Count)].WorkStationGroup;
-                workstation = groupSlot.GetWorkStation();
+                WorkStationGroup group = groupSlots[Random.Range(0, groupSlots.Count)].WorkStationGroup;
+                workstation = group.GetWorkStation();
             }
 
             return new DropTask(workstation.EmployeeTarget, workstation);
@@ -191,10 +191,10 @@ namespace IdleKitchen
         private static DropTask CreateFinalDropTask()
         {
             List<WorkStationGroupSlot> groupSlots = WorkStationController.FinalGroups;
-            WorkStationGroup groupSlot = groupSlots[Random.Range(0, groupSlots.Count)].WorkStationGroup;
+            WorkStationGroup group = groupSlots[Random.Range(0, groupSlots.Count)].WorkStationGroup;
             // Picks a random slot directly instead of through GetWorkStation, with the same
             // result.
-            WorkStation workStation = groupSlot.WorkStationSlots[Random.Range(0, groupSlot.WorkStationSlots.Length)].WorkStation;
+            WorkStation workStation = group.WorkStationSlots[Random.Range(0, group.WorkStationSlots.Length)].WorkStation;
             return new DropTask(workStation.EmployeeTarget, workStation);
         }
 

@@ -24,7 +24,7 @@ namespace IdleKitchen
         {
             CreateItem();
             // The station is released only when emptied and when this task is allowed to free it;
-            // storage pickups pass false.
+            // the simple job's storage pickup passes false.
             if(shouldFreeStation && workstation.Inventory.GetItemCount() == 0)
             {
                 workstation.JobDone();

@@ -60,10 +60,10 @@ namespace IdleKitchen
 
         protected float GetDistance()
         {
-            Vector3 aTarget = target.position;
+            Vector3 targetPosition = target.position;
             // Height is ignored, so a target above or below still counts as reached.
-            aTarget.y = currentEmployee.transform.position.y;
-            return Vector3.Distance(currentEmployee.transform.position, aTarget);
+            targetPosition.y = currentEmployee.transform.position.y;
+            return Vector3.Distance(currentEmployee.transform.position, targetPosition);
         }
 
         protected void TriggerCompleted()

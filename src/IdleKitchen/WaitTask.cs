@@ -38,8 +38,8 @@ namespace IdleKitchen
                 tasks.Remove(task);
             }
 
-            // Completes on the last removal; a task completing twice does not trigger it again,
-            // since the list stays empty.
+            // Completes whenever the list is empty afterwards, so a task that completes again
+            // after the last removal triggers Complete again.
             if(tasks.Count == 0)
             {
                 Complete();
