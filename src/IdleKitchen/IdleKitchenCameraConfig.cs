@@ -53,7 +53,7 @@ namespace IdleKitchen
 			SetTargetTransform (Binder.Instance.CameraTarget);
 		}
 
-		private void OnMouseDown (MouseInputData[] mouseInputDatas, MouseInputData a)
+		private void OnMouseDown (MouseInputData[] mouseInputDatas, MouseInputData newData)
 		{
 			// Every press drops all tracked inputs and registers the current set again, so no
 			// handler is attached twice. The state is then taken from the new count.

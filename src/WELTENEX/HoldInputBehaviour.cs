@@ -17,7 +17,7 @@ namespace WELTENEX
 			controller.OnMouseDown += OnMouseDown;
 		}
 
-		void OnMouseDown(MouseInputData[] mouseInputDatas, MouseInputData a)
+		void OnMouseDown(MouseInputData[] mouseInputDatas, MouseInputData newData)
 		{
 			// The down event is ignored when the first pointer slot is empty.
 			if (mouseInputDatas[0] == null)

@@ -55,7 +55,7 @@ namespace WELTENEX
             cam = camera;
         }
 
-        private void OnMouseDown(MouseInputData[] mouseInputDatas, MouseInputData a)
+        private void OnMouseDown(MouseInputData[] mouseInputDatas, MouseInputData newData)
         {
             // Slot 0 is empty when the new touch has a finger id other than 0.
             if (mouseInputDatas[0] == null)

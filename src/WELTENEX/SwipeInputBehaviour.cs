@@ -28,7 +28,7 @@ namespace WELTENEX
             RegisterMouseDownListener();
         }
 
-        private void OnMouseDown(MouseInputData[] mouseInputDatas, MouseInputData a)
+        private void OnMouseDown(MouseInputData[] mouseInputDatas, MouseInputData newData)
         {
             if (mouseInputDatas[0] == null)
                 return;

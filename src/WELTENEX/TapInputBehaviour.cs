@@ -18,9 +18,9 @@ namespace WELTENEX
         /// <summary>
         /// Only a new touch in slot 0 subscribes, so a later touch while it is held adds nothing.
         /// </summary>
-        private void OnMouseDown(MouseInputData[] mouseInputDatas, MouseInputData a)
+        private void OnMouseDown(MouseInputData[] mouseInputDatas, MouseInputData newData)
         {
-            if (mouseInputDatas[0] != a)
+            if (mouseInputDatas[0] != newData)
                 return;
 
             mouseInputDatas[0].Clicked += OnClicked;
