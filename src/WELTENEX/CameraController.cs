@@ -15,12 +15,12 @@ namespace WELTENEX
 		private	CameraConfig				currentConfig;
 		private CameraShake					currentShake;
 		private	Transform					cameraBox;
-		private	List<object>				isPausedCaller = new List<object>();
+		private	List<object>				pausedCallers = new List<object>();
 		private bool						isPaused
 		{
 			get
 			{
-				 return isPausedCaller.Count > 0;
+				 return pausedCallers.Count > 0;
 			}
 		}
 
@@ -84,13 +84,13 @@ namespace WELTENEX
 		/// </summary>
 		public void Pause(object caller, bool pause = true)
 		{
-			if (pause && !isPausedCaller.Contains(caller))
+			if (pause && !pausedCallers.Contains(caller))
 			{
-				isPausedCaller.Add(caller);
+				pausedCallers.Add(caller);
 			}
-			if (!pause && isPausedCaller.Contains(caller))
+			if (!pause && pausedCallers.Contains(caller))
 			{
-				isPausedCaller.Remove(caller);
+				pausedCallers.Remove(caller);
 			}
 			if (currentConfig != null)
 			{

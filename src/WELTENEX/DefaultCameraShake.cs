@@ -30,10 +30,10 @@ namespace WELTENEX
 				Stop();
 				return;
 			}
-			Vector3 aVector = camera.up * Axis.y + camera.right * Axis.x;
+			Vector3 offset = camera.up * Axis.y + camera.right * Axis.x;
 			float timeFactor = timeSinceLastStart / LastTime;
-			aVector *= Frequence.Evaluate(timeFactor);
-			camera.position += aVector;
+			offset *= Frequence.Evaluate(timeFactor);
+			camera.position += offset;
 		}
 	}
 }

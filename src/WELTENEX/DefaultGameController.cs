@@ -34,7 +34,7 @@ namespace WELTENEX
 		public override void StartGame()
 		{
 			base.StartGame();
-			// Display ready state
+			// Display in-game state
 			AppBinder.Ui.CloseAllPanel();
 			// Opening the panel again after closing all of them brings the in-game UI back, with
 			// retry and second chance hidden.

@@ -173,7 +173,7 @@ namespace WELTENEX
                 return false;
 
             PointerEventData eventDataCurrentPosition = new PointerEventData(EventSystem.current);
-            eventDataCurrentPosition.position = new Vector2(data.CurrentPosition.x, data.CurrentPosition.y);
+            eventDataCurrentPosition.position = data.CurrentPosition;
             List<RaycastResult> results = new List<RaycastResult>();
             EventSystem.current.RaycastAll(eventDataCurrentPosition, results);
 
