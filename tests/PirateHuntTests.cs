@@ -189,7 +189,7 @@ namespace Tests
             Scene();
             EnemyFactory factory = game.EnemyFactory;
             factory.SetPlanet(game.Planet);
-            PirateHuntGame.Insatnce = game;
+            PirateHuntGame.Instance = game;
             game.Player = Spawn(game.PlayerPrefab, 0, 0, -20);
             var spot = new Vector3(10, 0, 10);
             Enemy hunter = factory.CreateHunterEnemy(spot);

@@ -17,7 +17,7 @@ namespace PirateHunt
         public override void SetEnemy(Enemy enemy)
         {
             base.SetEnemy(enemy);
-            player = PirateHuntGame.Insatnce.Player;
+            player = PirateHuntGame.Instance.Player;
         }
 
         public override void UpdateBehaviour(float dTime)

@@ -6,7 +6,7 @@ namespace PirateHunt
 {
 	public class PirateHuntGame : DefaultGameController
 	{
-		public static PirateHuntGame Insatnce;
+		public static PirateHuntGame Instance;
 		public Planet Planet;
 		public Player PlayerPrefab;
 		public Treasure TreasurePrefab;
@@ -17,8 +17,8 @@ namespace PirateHunt
 
 		public override void StartGame()
 		{
-			// Set before LoadGame, because behaviours read Insatnce.Player in SetEnemy.
-			Insatnce = this;
+			// Set before LoadGame, because behaviours read Instance.Player in SetEnemy.
+			Instance = this;
 			// A null Player means no world exists yet, so it is built and readied; otherwise the
 			// base start path runs.
 			if (Player == null)
