@@ -12,9 +12,9 @@ namespace IdleKitchen
         private Item finalProduct;
         private float timer = 0f;
 
-        public ProcessTask(Transform aTarget, WorkStation aWorksattion, Item product) : base(aTarget, aWorksattion)
+        public ProcessTask(Transform aTarget, WorkStation aWorkstation, Item product) : base(aTarget, aWorkstation)
         {
-            workstation = aWorksattion;
+            workstation = aWorkstation;
             finalProduct = product;
         }
 
